@@ -1,0 +1,10 @@
+namespace SydaLia.Parameters
+{
+    public enum CONNECTION_TYPE
+    {
+        UDP,
+        TCP,
+        USB,
+        SERIAL
+    }
+}

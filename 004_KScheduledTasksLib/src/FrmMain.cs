@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using KScheduledTasksLib.Tasks;
+
+namespace KScheduledTasksLib
+{
+    public partial class FrmMain : KMain.KDialog
+    {
+        KScheduledTasksLib.Controls.SystemTrayIcon trayIcon;
+        System.Windows.Forms.Timer timer1;
+        ExecutionController controller = new ExecutionController();
+        int progress = 0;
+
+        public FrmMain()
+        {
+            InitializeComponent();
+        }
+
+        void timer1_Tick(object sender, EventArgs e)
+        {
+            progress += 10;
+            if (progress > 100)
+            {
+                timer1.Stop();
+                trayIcon.Hide();
+            }
+            trayIcon.SetTextAsIcon(progress.ToString(), new Font(FontFamily.GenericSansSerif, 7), Color.Azure, Color.DarkRed);
+        }
+
+        private void FrmMain_Load(object sender, EventArgs e)
+        {
+            string[] args = Environment.GetCommandLineArgs();
+            if (args.Length > 1)
+            {
+                controller.Init(args);
+                controller.Execute();
+                runAnimationDemo();
+                Close();
+            }
+            else
+            {
+                WindowState = FormWindowState.Normal;
+                ShowInTaskbar = true;
+            }
+        }
+
+        /*<<<SUPPORT METHODS>>>>*/
+
+        private void runAnimationDemo()
+        {
+            trayIcon = new KScheduledTasksLib.Controls.SystemTrayIcon(Icon, "Telvilor Site Control - Scheduled firmware update in progress...");
+            trayIcon.SetTextAsIcon(progress.ToString(), new Font(FontFamily.GenericSansSerif, 7), Color.Azure, Color.DarkRed);
+            trayIcon.Show();
+            timer1.Start();            
+        }
+
+        private void button1_Click(object sender, EventArgs e)
+        {
+            string[] args = Environment.GetCommandLineArgs();
+            //<<<Firmware Update Example>>>
+            List<string> list = new List<string>(new string[] { "192.168.1.37", "192.168.0.212", "192.168.61.39", "192.168.65.33", "192.168.61.41" });
+            TaskFirmwareUpdater.ConfigFile cf = new TaskFirmwareUpdater.ConfigFile("Site Control", Tasks.TasksTypes.TASK_TYPE.FirmwareUpdater, "37d9996fae54489294c86d943af74128");
+            cf.IPList = list;
+            cf.FileList.Add(@"C:\Documents and Settings\jsmith\Desktop\SV_551_MASTER_V3.3.1.3782_300311.kfw");
+            Tasks.Task.SaveConfigFile("37d9996fae54489294c86d943af74128", cf);
+
+            runAnimationDemo();
+            trayIcon.showMessage("Telvilor Site Control", "Scheduled time update in progress...", ToolTipIcon.Info, 3000);
+            if (args.Length == 1)
+                controller.Init(new string[] { @"C:\SiteControl\Projects\Site-CTRL\KScheduledTasksLib\bin\Debug\TaskExecuter.exe", "Site Control", "FirmwareUpdater", "37d9996fae54489294c86d943af74128" });
+            else
+                controller.Init(args);
+            controller.Execute();
+
+        }
+
+        private void button2_Click(object sender, EventArgs e)
+        {
+            
+            string[] args = Environment.GetCommandLineArgs();
+            //<<<Configuration Update Example>>>
+            List<string> list = new List<string>(new string[] {"192.168.65.33","192.168.1.37","192.168.61.41","192.168.61.39"});
+            List<string> list2 = new List<string>(new string[] { "room1", "room2", "room3", "room4","room5" });
+            TaskConfigurationUpdater.ConfigFile cf = new TaskConfigurationUpdater.ConfigFile("Site Control", Tasks.TasksTypes.TASK_TYPE.ConfigurationUpdater, "37d9996fae54489294c86d943af74128");
+            cf.IPList = list;
+            cf.RoomList= list2;
+            cf.FileList.Add(@"C:\Documents and Settings\jsmith\Desktop\SV-551-Configuration-Feb07.kpt");
+            Tasks.Task.SaveConfigFile("37d9996fae54489294c86d943af74128", cf);
+
+            runAnimationDemo();
+            trayIcon.showMessage("Telvilor Site Control", "Scheduled time update in progress...", ToolTipIcon.Info, 3000);
+            if (args.Length == 1)
+                controller.Init(new string[] { @"C:\SiteControl\Projects\Site-CTRL\KScheduledTasksLib\bin\Debug\TaskExecuter.exe", "Site Control", "ConfigurationUpdater", "37d9996fae54489294c86d943af74128" });
+            else
+                controller.Init(args);
+            controller.Execute();
+        }
+
+        private void button3_Click(object sender, EventArgs e)
+        {
+            KScheduledTasksLib.Dialogs.KSchedulingDialog kSchedulingDialog = new Dialogs.KSchedulingDialog("Site Control", Tasks.TasksTypes.TASK_TYPE.MessageBox);
+            kSchedulingDialog.TaskDescription = "Shows a message dialog for testing purpose.";
+            kSchedulingDialog.needCreateTaskConfigurationHandler += (ID) =>
+            {
+                TaskMessageBox.ConfigFile cf = new TaskMessageBox.ConfigFile("Site Control", Tasks.TasksTypes.TASK_TYPE.MessageBox, ID);
+                cf.message = "Hello sam, I am alive!";
+                Tasks.Task.SaveConfigFile(ID, cf);
+
+            };
+            kSchedulingDialog.ShowDialog();
+        }
+    }
+}
