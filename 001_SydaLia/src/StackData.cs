@@ -40,7 +40,7 @@ namespace SydaLia
         /// <param name="length"> tamanho dos comandos recebidos</param>
         public StackData(int length)
         {
-            len = length;
+            len = Math.Max(length, bufferLen + 1);
             data = new string[len];
         }
 

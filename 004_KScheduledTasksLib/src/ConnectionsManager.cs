@@ -30,11 +30,11 @@ namespace KScheduledTasksLib
         {
             connection = new ConnectionUDP();
             Protocol protocol = new SydaLia.Protocols.Protocol3000(false);
-            protocol.data_type = SydaLia.Protocols.Protocol.DATA_TYPE.ASCII;
+            protocol.data_type = SydaLia.Protocols.Protocol.DATA_TYPE.READ_LINE;
             ConnectionParamsUDP connectionParamsUDP = new ConnectionParamsUDP();
             connectionParamsUDP.ipAddress = IPAddress.Parse(ipAddr);
             connectionParamsUDP.port = 50000;
-            connectionParamsUDP.connection_type = CONNECTION_TYPE.RECEIVE_SEND;
+            connectionParamsUDP.connection_type = CONNECTION_TYPE.UDP;
             connectionParamsUDP.hasReceiveThread = true;
             connection.addConnectionParams(connectionParamsUDP);
             connection.protocol = protocol;

@@ -234,7 +234,6 @@ namespace SydaLia.Connections
 
         public bool cancelFileSend = false;
 
-        private XmlDevice.CommandComposer P3K1Command;
         public _CycleSender CycleSender;
         public _ConnectionValidator   ConnectionValidator;
 
@@ -242,11 +241,6 @@ namespace SydaLia.Connections
         {
             CycleSender = new _CycleSender(this);
             ConnectionValidator = new _ConnectionValidator(this, "HANDSHAKE");
-
-            if (protocol is Protocol3001)
-            {
-                P3K1Command = ((Protocol3001)protocol).CmdComposer;
-            }
         }
 
         public override string ToString()
@@ -288,7 +282,7 @@ namespace SydaLia.Connections
 
         public void SendP3K1Command() 
         {
-            Send(P3K1Command.getCommand());
+            Send(((Protocol3001)protocol).CmdComposer.getCommand());
         }
 
         public void SendCommand(string commandName, bool isGet)

@@ -26,10 +26,6 @@ namespace SydaLia.Connections
 
         #region delegates_definition_and_events
         
-        public event ConnectionErrorHandler ConnectionError;
-
-        public event ConnectedHandler Connected;
-        
 
         #endregion
 
@@ -479,7 +475,7 @@ namespace SydaLia.Connections
                                 }
                                 else
                                 {
-                                    callFilePacketWasSend(packetId, datalen / totalLen, null);
+                                    callFilePacketWasSend(packetId, (datalen + _packetSize - 1) / _packetSize, null);
                                 }
                             }
                         }
@@ -869,7 +865,7 @@ namespace SydaLia.Connections
                             }
                             indexOfData = (totalLen - 6) * packetId;
 
-                            callFilePacketWasSend(packetId, datalen / totalLen, null);
+                            callFilePacketWasSend(packetId, (datalen + _packetSize - 1) / _packetSize, null);
                            
                             break;
                         }
@@ -1137,14 +1133,13 @@ namespace SydaLia.Connections
             {
                 Console.WriteLine("Handcheck Received");
                 _isConnected = true;
-                if (Connected != null)
-                    Connected();
+                callConnected();
             }
             else
             {
                 Console.WriteLine("Handcheck NOT Received TIME OUT");                
                 _isConnected = false;
-                if (ConnectionError != null) ConnectionError();
+                callErrorConnected();
             }
             return ret;
         }
@@ -1165,7 +1160,7 @@ namespace SydaLia.Connections
             while (numretries > 0)
             {
                 numretries--;
-                if (protocol.securityReceived != Protocol.SECURITY.UNKNOWN)
+                if (protocol.securityReceived != Protocol.SECURITY.NONE)
                     break;
 
                 System.Threading.Thread.Sleep(500);

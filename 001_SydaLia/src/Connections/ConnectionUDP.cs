@@ -79,10 +79,6 @@ namespace SydaLia.Connections
         public bool IsForceLocalPort { get; set; }
         public int ForcedLocalPortValue { get; set; }
 
-        public event ConnectionErrorHandler ConnectionError;
-
-        public event ConnectedHandler Connected;
-
         #endregion variables and events
 
         #region Connection implementation
@@ -216,8 +212,8 @@ namespace SydaLia.Connections
                     if (receivedBuffer.Contains("\r"))
                     {
                         ParseData(receivedBuffer);
-                        Array.Resize(ref _answer, receivedBuffer.Length);
                         byte[] bytes = Utils.StrToByteArray(receivedBuffer);
+                        Array.Resize(ref _answer, bytes.Length);
                         Array.Copy(bytes, _answer, bytes.Length);
                         receivedBuffer = "";
                     }
@@ -249,8 +245,7 @@ namespace SydaLia.Connections
             }
             catch (Exception er)
             {
-                if (ConnectionError != null)
-                    ConnectionError();
+                callErrorConnected();
                 Console.WriteLine("UDP Error " + er.Message);
 
                 try
@@ -423,7 +418,7 @@ namespace SydaLia.Connections
         {
             try
             {
-                int max_data = _packetSize+6; // Max payload size + 6 bytes of header
+                int max_data = _packetSize-6; // Max payload size: packet size - 6 bytes of header
                 int indx = 0;
                 int len = data.Length;
                 DateTime last = DateTime.Now.AddSeconds(udpParams.ResponseWaitInSeconds);
@@ -525,7 +520,7 @@ namespace SydaLia.Connections
 
                             indx = (_packetSize - 6) * packetCounter;
 
-                            callFilePacketWasSend(packetCounter, len / max_data, null);
+                            callFilePacketWasSend(packetCounter, (len + max_data - 1) / max_data, null);
 
                             break;
                         }
@@ -736,6 +731,17 @@ namespace SydaLia.Connections
         }
 
        
+        public override string Read()
+        {
+            _answer = new byte[0];
+            DateTime last = DateTime.Now.AddSeconds(udpParams.ResponseWaitInSeconds);
+            while (_answer.Length == 0 && last > DateTime.Now)
+            {
+                Thread.Sleep(10);
+            }
+            return _answer.Length == 0 ? null : Encoding.ASCII.GetString(_answer);
+        }
+
         public override byte[] ReadBytes(int len)
         {
            
@@ -777,6 +783,10 @@ namespace SydaLia.Connections
             protocol.parseData(ref data);
         }
 
+        public override void ReceiveData()
+        {
+        }
+
 
         #endregion Connection implementation
 
@@ -809,15 +819,13 @@ namespace SydaLia.Connections
             {
                 Console.WriteLine("Handcheck Received");
                 _isConnected = true;
-                if (Connected != null)
-                    Connected();
+                callConnected();
             }
             else
             {
                 Console.WriteLine("Handcheck NOT Received TIME OUT");
                 _isConnected = false;
-                if (ConnectionError != null)
-                    ConnectionError();
+                callErrorConnected();
             }
             return isOneConnection;
         }

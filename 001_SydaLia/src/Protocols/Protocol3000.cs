@@ -147,7 +147,7 @@ namespace SydaLia.Protocols
         /// <returns>String with value response, EmptyResponse in other case will to return null</returns>
         public override string parseResponse(string response, string expectedResponse)
         {
-            int end = Utils.checkEquals(response, expectedResponse);
+            int end = Utils.checkEquals(response, expectedResponse, 0);
             int start = end + expectedResponse.Length;
             if (end >= 0 && start < response.Length)
             {
@@ -174,7 +174,7 @@ namespace SydaLia.Protocols
 
                 //When raw messages are forwarded, only the first handshake OK
                 //is processed further (it tells us we are "connected" to the device).
-                if (handShakeReceived || Utils.checkEquals(data, "~[0-9][0-9]@ OK") < 0)
+                if (handShakeReceived || Utils.checkEquals(data, "~[0-9][0-9]@ OK", 0) < 0)
                 {
                     return;
                 }
@@ -285,12 +285,12 @@ namespace SydaLia.Protocols
                     parameters[i] = parameters[i].Trim();
                 }
 
-                if (Utils.checkEquals(data, "~[0-9][0-9]@ OK") >= 0)
+                if (Utils.checkEquals(data, "~[0-9][0-9]@ OK", 0) >= 0)
                 {
                     cmdType = "HANDSHAKE";
                     handShakeReceived = true;//Always direct to 1, as soon as one is received we mark all matrix as ready.
                 }
-                else if (Utils.checkEquals(data, "~[0-9][0-9]@ERR [0-9]+") >= 0)
+                else if (Utils.checkEquals(data, "~[0-9][0-9]@ERR [0-9]+", 0) >= 0)
                 {
                     cmdType = "ERROR";
                 }
@@ -316,7 +316,7 @@ namespace SydaLia.Protocols
                 
                 //verificar si llego la respuesta de seguridad
 
-                if (Utils.checkEquals(command, "SECUR") >= 0)
+                if (Utils.checkEquals(command, "SECUR", 0) >= 0)
                 {
                     if (data.ToUpper().Contains("ON"))
                         securityReceived = SECURITY.ON;
@@ -327,7 +327,7 @@ namespace SydaLia.Protocols
                 }
                 
                 //verificar si llego respuesta del login
-                if (Utils.checkEquals(command, "LOGIN") >= 0)
+                if (Utils.checkEquals(command, "LOGIN", 0) >= 0)
                 {
                     if (data.ToUpper().Contains("ADMIN"))
                         loginType = LOGIN.ADMIN;

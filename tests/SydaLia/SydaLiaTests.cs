@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using SydaLia;
+using SydaLia.Connections;
+using SydaLia.KMessage;
+using SydaLia.Parameters;
+using SydaLia.Protocols;
+using Xunit;
+
+namespace Tests.SydaLiaLib
+{
+    // All tests that talk UDP sit in this class: they share the device address and the library's static GEDID line helper.
+    public class SydaLiaUdpTests
+    {
+        static readonly IPEndPoint DeviceAt = new IPEndPoint(IPAddress.Parse("127.0.1.11"), 50000);
+        static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
+
+        // A device on loopback: answers each datagram with the lines the test's function gives.
+        class Peer : IDisposable
+        {
+            readonly UdpClient udp = new UdpClient(DeviceAt);
+            public readonly List<string> Received = new List<string>();
+
+            public Peer(Func<string, string[]> answer)
+            {
+                Thread thread = new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                            string request = Latin1.GetString(udp.Receive(ref from));
+                            lock (Received) Received.Add(request);
+                            foreach (string line in answer(request) ?? new string[0])
+                            {
+                                byte[] reply = Latin1.GetBytes(line);
+                                udp.Send(reply, reply.Length, from);
+                            }
+                        }
+                    }
+                    catch (SocketException) { }
+                    catch (ObjectDisposedException) { }
+                });
+                thread.IsBackground = true;
+                thread.Start();
+            }
+
+            public bool Got(string request)
+            {
+                DateTime until = DateTime.Now.AddSeconds(5);
+                while (DateTime.Now < until)
+                {
+                    lock (Received) if (Received.Contains(request)) return true;
+                    Thread.Sleep(20);
+                }
+                return false;
+            }
+
+            public void Dispose() { udp.Close(); }
+        }
+
+        static ConnectionUDP Open(Protocol protocol)
+        {
+            ConnectionUDP connection = new ConnectionUDP();
+            connection.AutoAssignLocalPort = true;
+            connection.LocalIPAddress = IPAddress.Parse("127.0.1.10");
+            connection.addConnectionParams(new ConnectionParamsUDP { ipAddress = DeviceAt.Address, port = DeviceAt.Port });
+            connection.protocol = protocol;
+            connection.Connect();
+            return connection;
+        }
+
+        [Fact]
+        public void SendWaitResponseAndReadReturnTheReplies()
+        {
+            using (new Peer(r => r == "#VOLUME 40\r" ? new[] { "~01@VOLUME 40 OK\r\n" } : r == "#1@MODEL?\r" ? new[] { "~01@MODEL VS-1\r\n" } : null))
+            {
+                ConnectionUDP connection = Open(new Protocol3000());
+                Assert.Equal("~01@VOLUME 40 OK\r\n", connection.SendWaitResponse("#VOLUME 40\r"));
+
+                new Thread(() => { Thread.Sleep(200); connection.Send("#1@MODEL?\r"); }).Start();
+                Assert.Equal("~01@MODEL VS-1\r\n", connection.Read());
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void PingTellsTheBaseEventsWhetherTheDeviceAnswered()
+        {
+            bool answer = true;
+            using (new Peer(r => r == "#\r" && answer ? new[] { "~01@ OK\r\n" } : null))
+            {
+                Connection connection = Open(new Protocol3000());
+                int connected = 0, errors = 0;
+                connection.Connected += () => connected++;
+                connection.ConnectionError += () => errors++;
+
+                Assert.True(connection.ping());
+                Assert.Equal(1, connected);
+
+                answer = false;
+                Assert.False(connection.ping());
+                Assert.Equal(1, errors);
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void NamedCommandsAndTheKeepAliveComeFromTheTable()
+        {
+            using (Peer peer = new Peer(r => r == "#MODEL?\r" ? new[] { "~01@MODEL VS-1\r\n" } : r == "#\r" ? new[] { "~01@ OK\r\n" } : null))
+            {
+                Connection connection = Open(new Protocol3000());
+                Assert.Equal(" VS-1", connection.SendCommandWaitResponse("MODEL", true));
+
+                connection.ConnectionValidator.setEnable(true);
+                Assert.True(peer.Got("#\r"));
+                connection.ConnectionValidator.setEnable(false);
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void P3001CommandIsComposedFromTheDeviceFileSentAndItsReplyParsed()
+        {
+            using (Peer peer = new Peer(r => r == "#VOLUME 40\r" ? new[] { "~01@VOLUME 40 OK\r" } : null))
+            {
+                Connection connection = Open(new Protocol3000());
+                Protocol3001 p3001 = new Protocol3001();
+                connection.protocol = p3001;
+                SydaLia.XmlDevice.XmlDeviceInfoFile.P3001.Command parsed = null;
+                p3001.dataReceived += cmd => parsed = cmd;
+
+                p3001.CmdComposer.beginNewCommand("VOLUME");
+                p3001.CmdComposer.setParamValue("level", "40");
+                connection.SendP3K1Command();
+
+                Assert.True(peer.Got("#VOLUME 40\r"));
+                DateTime until = DateTime.Now.AddSeconds(5);
+                while (parsed == null && DateTime.Now < until) Thread.Sleep(20);
+                Assert.Equal("VOLUME", parsed.Name);
+                Assert.Equal("40", parsed.ReplyParameters[0].Content);
+                Assert.Equal(1, parsed.KNetID);
+
+                // A value outside the file's range matches no command.
+                parsed = null;
+                p3001.parseData("~01@VOLUME 400 OK");
+                Assert.Null(parsed);
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void FileUploadReportsTheTotalPacketCount()
+        {
+            int received = 0;
+            Func<string, string[]> device = r =>
+            {
+                byte[] packet = Latin1.GetBytes(r);
+                received += packet.Length - 6;
+                string ack = "~01@" + (packet[0] << 8 | packet[1]).ToString("X4") + " OK\r\n";
+                return received >= 100 ? new[] { ack, "~01@LOAD f.bin,100 OK\r\n" } : new[] { ack };
+            };
+            using (new Peer(device))
+            {
+                ConnectionUDP connection = Open(new Protocol3000());
+                List<int[]> progress = new List<int[]>();
+                connection.FilePacketWasSend += (current, total, error) => progress.Add(new[] { current, total });
+
+                string result = connection.SendFileWaitResponse(new byte[100]);
+
+                Assert.Contains("LOAD f.bin,100 OK", result);
+                Assert.Equal(new[] { 1, 2, 3 }, progress.Select(p => p[0]));
+                Assert.All(progress, p => Assert.Equal(3, p[1]));
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void GedidReplyLinesAreParsedIntoEdidBytes()
+        {
+            using (new Peer(r => { Thread.Sleep(200); return r == "#GEDID 1\r" ? new[] { "~01@GEDID 1,8 OK\r\n00 FF FF FF FF FF FF 00 \r\n~01@GEDID 1 OK\r\n" } : null; }))
+            {
+                Connection connection = Open(new Protocol3000());
+                string reply = SynchSendWaitForXLine.GetInstance().SendMsg(connection, new GedidKMsg());
+                GedidResponseKMsg response = new GedidResponseKMsg();
+                response.ParseResponseMsg(reply);
+
+                Assert.Equal(new byte[] { 0, 255, 255, 255, 255, 255, 255, 0 }, response.Edid);
+                Assert.True(GedidResponseKMsg.IsEdidValid(response.Edid));
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void NonAsciiReplyIsPassedOnAndTheReceiveBufferCleared()
+        {
+            string edid = "\u00e9\u00ff\u00a0A";
+            using (new Peer(r => { Thread.Sleep(200); return r == "#GEDID 0,1\r" ? new[] { "~01@GEDID 0,1 OK\r\n" + edid + "\r\n~01@GEDID OK\r\n" } : r == "#\r" ? new[] { "~01@ OK\r\n" } : null; }))
+            {
+                Connection connection = Open(new Protocol3000());
+                string reply = SynchSendWaitForXLine.GetInstance().SendMsg(connection, new GedidKMsgVer2());
+                GedidResponseKMsg2 response = new GedidResponseKMsg2();
+                response.ParseResponseMsg(reply);
+                Assert.Equal(new byte[] { 0xE9, 0xFF, 0xA0, 0x41 }, response.Edid);
+
+                Assert.Equal("~01@ OK\r\n", connection.SendWaitResponse("#\r"));
+                connection.Disconnect();
+            }
+        }
+    }
+
+    public class SydaLiaParsingTests
+    {
+        [Fact]
+        public void P3000LinesBecomeEvents()
+        {
+            Protocol3000 protocol = new Protocol3000();
+            List<Protocol3000.DataRecievedWithIDEventArgs> events = new List<Protocol3000.DataRecievedWithIDEventArgs>();
+            protocol.dataReceivedWithID += (sender, e) => events.Add(e);
+
+            protocol.parseData("~01@ OK\r\n~02@MODEL VS");
+            protocol.parseData("-1\r\n~03@ERR 002\r\n");
+
+            Assert.True(protocol.handShakeReceived);
+            Assert.Equal(new[] { "HANDSHAKE", "MODEL", "ERROR" }, events.Select(e => e.type));
+            Assert.Equal(new[] { 1, 2, 3 }, events.Select(e => e.kid));
+            Assert.Equal(new[] { "VS-1" }, events[1].data);
+        }
+
+        [Fact]
+        public void StackDataKeepsTheLastTenEntries()
+        {
+            StackData stack = new StackData(10);
+            for (int i = 1; i <= 25; i++)
+                stack.add("c" + i);
+
+            Assert.Equal("c25", stack.getLasts(1));
+            Assert.Equal("c16", stack.getLasts(10));
+        }
+    }
+}
