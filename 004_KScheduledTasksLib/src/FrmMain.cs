@@ -8,7 +8,7 @@ namespace KScheduledTasksLib
 {
     public partial class FrmMain : KMain.KDialog
     {
-        KScheduledTasksLib.Controls.SystemTrayIcon trayIcon;
+        Telvilor.SiteKeeper.Controls.SystemTrayIcon trayIcon;
         System.Windows.Forms.Timer timer1;
         ExecutionController controller = new ExecutionController();
         int progress = 0;
@@ -50,7 +50,7 @@ namespace KScheduledTasksLib
 
         private void runAnimationDemo()
         {
-            trayIcon = new KScheduledTasksLib.Controls.SystemTrayIcon(Icon, "Telvilor Site Control - Scheduled firmware update in progress...");
+            trayIcon = new Telvilor.SiteKeeper.Controls.SystemTrayIcon(Icon, "Telvilor Site Control - Scheduled firmware update in progress");
             trayIcon.SetTextAsIcon(progress.ToString(), new Font(FontFamily.GenericSansSerif, 7), Color.Azure, Color.DarkRed);
             trayIcon.Show();
             timer1.Start();            
@@ -60,10 +60,10 @@ namespace KScheduledTasksLib
         {
             string[] args = Environment.GetCommandLineArgs();
             //<<<Firmware Update Example>>>
-            List<string> list = new List<string>(new string[] { "192.168.1.37", "192.168.0.212", "192.168.61.39", "192.168.65.33", "192.168.61.41" });
+            List<string> list = new List<string>(Properties.Settings.Default.firmwareDemoIPs.Split(','));
             TaskFirmwareUpdater.ConfigFile cf = new TaskFirmwareUpdater.ConfigFile("Site Control", Tasks.TasksTypes.TASK_TYPE.FirmwareUpdater, "37d9996fae54489294c86d943af74128");
             cf.IPList = list;
-            cf.FileList.Add(@"C:\Documents and Settings\jsmith\Desktop\SV_551_MASTER_V3.3.1.3782_300311.kfw");
+            cf.FileList.Add(Properties.Settings.Default.firmwareDemoFile);
             Tasks.Task.SaveConfigFile("37d9996fae54489294c86d943af74128", cf);
 
             runAnimationDemo();
@@ -81,12 +81,12 @@ namespace KScheduledTasksLib
             
             string[] args = Environment.GetCommandLineArgs();
             //<<<Configuration Update Example>>>
-            List<string> list = new List<string>(new string[] {"192.168.65.33","192.168.1.37","192.168.61.41","192.168.61.39"});
+            List<string> list = new List<string>(Properties.Settings.Default.configurationDemoIPs.Split(','));
             List<string> list2 = new List<string>(new string[] { "room1", "room2", "room3", "room4","room5" });
             TaskConfigurationUpdater.ConfigFile cf = new TaskConfigurationUpdater.ConfigFile("Site Control", Tasks.TasksTypes.TASK_TYPE.ConfigurationUpdater, "37d9996fae54489294c86d943af74128");
             cf.IPList = list;
             cf.RoomList= list2;
-            cf.FileList.Add(@"C:\Documents and Settings\jsmith\Desktop\SV-551-Configuration-Feb07.kpt");
+            cf.FileList.Add(Properties.Settings.Default.configurationDemoFile);
             Tasks.Task.SaveConfigFile("37d9996fae54489294c86d943af74128", cf);
 
             runAnimationDemo();

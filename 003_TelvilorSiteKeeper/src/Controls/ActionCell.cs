@@ -236,6 +236,7 @@ namespace Telvilor.SiteKeeper.Controls
             cell.enableRefresh = this.enableRefresh;
             cell.enableTurnOn = this.enableTurnOn;
             cell.enableShutDown = this.enableShutDown;
+            cell.enableMessage = this.enableMessage;
             cell.hasNewMessages = this.hasNewMessages;
             return cell;
         }
@@ -256,6 +257,7 @@ namespace Telvilor.SiteKeeper.Controls
             {
                 if ((!enableAccess) || webAccessSelected)
                     return;
+                messageSelected = false;
                 webAccessSelected = true;
                 onSelected = false;
                 RaiseCellValueChanged(new DataGridViewCellEventArgs(this.ColumnIndex, this.RowIndex));
@@ -306,10 +308,11 @@ namespace Telvilor.SiteKeeper.Controls
             }
             else
             {
-                if (!webAccessSelected && !onSelected && !passwordSelected && !offSelected && !refreshSelected && !deleteSelected)
+                if (!messageSelected && !webAccessSelected && !onSelected && !passwordSelected && !offSelected && !refreshSelected && !deleteSelected)
                     base.OnMouseMove(e);
                 else
                 {
+                    messageSelected = false;
                     webAccessSelected = false;
                     onSelected = false;
                     offSelected = false;

@@ -50,6 +50,7 @@ namespace Telvilor.SiteKeeper.Controls
             col.OnButtonClick = OnButtonClick;
             col.DeleteClick = DeleteClick;
             col.PasswordClick = PasswordClick;
+            col.RefreshClick = RefreshClick;
             return col;
         }
 

@@ -176,8 +176,9 @@ namespace Telvilor.SiteKeeper.Controls
                 this.lblAuthentiicationLogin.Enabled = false;
                 this.lblAuthentificationPassword.Enabled = false;
                 // Saves the current values before the boxes are emptied, so that checking the box
-                // again can restore them.
-                SaveState();
+                // again can restore them; once emptied (and disabled) the saved values are kept.
+                if (this.tbxLogin.Enabled)
+                    SaveState();
                 this.tbxLogin.Text = String.Empty;
                 this.tbxLogin.Enabled = false;
                 this.tbxPassword.Text = string.Empty;

@@ -73,7 +73,7 @@ namespace Telvilor.SiteKeeper.Controls
             // 
             // imTreeIcons
             // 
-            this.imTreeIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imTreeIcons.ImageStream")));
+            this.imTreeIcons.Images.AddRange(new System.Drawing.Image[] { global::Telvilor.SiteKeeper.Properties.Resources.icon_masterDeviceOnThree, global::Telvilor.SiteKeeper.Properties.Resources.icon_deviceOnThree });
             this.imTreeIcons.TransparentColor = System.Drawing.Color.Transparent;
             this.imTreeIcons.Images.SetKeyName(0, "icon_masterDeviceOnThree.png");
             this.imTreeIcons.Images.SetKeyName(1, "icon_deviceOnThree.png");

@@ -142,7 +142,7 @@ namespace Telvilor.SiteKeeper.Controls
                 if (n.Name != "Site")
                 {
                     Manager.Instance.RemoveRoom(n.Name);
-                    tvSiteTree.Nodes.Remove(n);
+                    n.Remove();
                 }
                 else
                 {
@@ -150,7 +150,7 @@ namespace Telvilor.SiteKeeper.Controls
                         return true;
                 }
             }
-            tvSiteTree.Nodes.Remove(node);
+            node.Remove();
             return false;
         }
 
@@ -501,7 +501,7 @@ namespace Telvilor.SiteKeeper.Controls
         private void deleteRoomToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Manager.Instance.RemoveRoom(tvSiteTree.SelectedNode.Name);
-            tvSiteTree.Nodes.Remove(tvSiteTree.SelectedNode);
+            tvSiteTree.SelectedNode.Remove();
         }
 
         private void addRootSiteToolStripMenuItem_Click(object sender, EventArgs e)

@@ -75,6 +75,32 @@ namespace Telvilor.SiteKeeper.Controls
             trayIcon.Visible = false;
         }
 
+        /// <summary>
+        /// Replaces the icon's picture with text drawn in textColor on backColor.
+        /// </summary>
+        public void SetTextAsIcon(string text, Font font, Color textColor, Color backColor)
+        {
+            using (Bitmap bitmap = new Bitmap(16, 16))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            using (Brush brush = new SolidBrush(textColor))
+            using (StringFormat format = new StringFormat())
+            {
+                format.Alignment = StringAlignment.Center;
+                format.LineAlignment = StringAlignment.Center;
+                graphics.Clear(backColor);
+                graphics.DrawString(text, font, brush, new RectangleF(0, 0, 16, 16), format);
+                trayIcon.Icon = Icon.FromHandle(bitmap.GetHicon());
+            }
+        }
+
+        /// <summary>
+        /// Shows a balloon tip over the icon for timeout milliseconds.
+        /// </summary>
+        public void showMessage(string title, string text, ToolTipIcon icon, int timeout)
+        {
+            trayIcon.ShowBalloonTip(timeout, title, text, icon);
+        }
+
         #region IDisposable Members
 
         /// <summary>

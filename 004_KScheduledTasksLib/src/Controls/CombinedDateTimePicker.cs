@@ -45,8 +45,9 @@ namespace KScheduledTasksLib.Controls
             }
             set
             {
-                chkEnds.Checked = value;
                 eventHandled = true;
+                chkEnds.Checked = value;
+                eventHandled = false;
             }
         }
 
@@ -92,6 +93,7 @@ namespace KScheduledTasksLib.Controls
             dtEndsOnDate.Value = date;
             eventHandled = true;
             dtEndsOnTime.Value = date;
+            eventHandled = false;
         }
 
         private void ShowEnds(bool toShow)

@@ -7,7 +7,7 @@ using System.Reflection;
 using Microsoft.Win32.TaskScheduler;
 using KScheduledTasksLib.Controls;
 using KScheduledTasksLib.Tasks;
-using KScheduledTasksLib.Tasks.TasksTypes;
+using static KScheduledTasksLib.Tasks.TasksTypes;
 
 
 
@@ -104,6 +104,7 @@ namespace KScheduledTasksLib.Dialogs
 
         private void selectIntervalPanel(INTERVAL_PANEL panel)
         {
+            selectedPanel = panel;
             panelDaily.Visible = false;
             panelWeekly.Visible = false;
             panelMonthly.Visible = false;
@@ -138,7 +139,6 @@ namespace KScheduledTasksLib.Dialogs
                 dropDownCheckListOnDOW.CheckedFlagValue = 0;
                 dropDownCheckListOnDOW.SetItemChecked(0, true);
             }
-            selectedPanel = panel;
         }
 
         private void rbnInterval_CheckedChanged(object sender, EventArgs e)
@@ -263,6 +263,7 @@ namespace KScheduledTasksLib.Dialogs
                 panelMonthlyOn.Enabled = true;
                 dropDownCheckListDays.Enabled = false;
             }
+            updateTrigger();
         }
 
         //General

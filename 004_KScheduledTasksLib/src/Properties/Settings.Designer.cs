@@ -60,5 +60,41 @@ namespace KScheduledTasksLib.Properties {
                 this["networkCardAddress"] = value;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("192.168.1.37,192.168.0.212,192.168.61.39,192.168.65.33,192.168.61.41")]
+        public string firmwareDemoIPs {
+            get {
+                return ((string)(this["firmwareDemoIPs"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("C:\\Documents and Settings\\jsmith\\Desktop\\SV_551_MASTER_V3.3.1.3782_300311.kfw")]
+        public string firmwareDemoFile {
+            get {
+                return ((string)(this["firmwareDemoFile"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("192.168.65.33,192.168.1.37,192.168.61.41,192.168.61.39")]
+        public string configurationDemoIPs {
+            get {
+                return ((string)(this["configurationDemoIPs"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("C:\\Documents and Settings\\jsmith\\Desktop\\SV-551-Configuration-Feb07.kpt")]
+        public string configurationDemoFile {
+            get {
+                return ((string)(this["configurationDemoFile"]));
+            }
+        }
     }
 }

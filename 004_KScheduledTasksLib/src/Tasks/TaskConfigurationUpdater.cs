@@ -116,7 +116,7 @@ namespace KScheduledTasksLib.Tasks
                         str = str.Replace(roomstr, roomname);
 
 
-                        zip.UpdateEntry("ethernetConfig.js", ".", str);
+                        zip.UpdateEntry("ethernetConfig.js", str, new System.Text.UTF8Encoding(false));
                         zip.Save(fileName);
 
                     }

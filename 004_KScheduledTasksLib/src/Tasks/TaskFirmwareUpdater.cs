@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using System.IO;
 using System.ComponentModel;
 using System.Threading;
-using KCConnLib;
-using Telvilor.IOCP;
 using KUploadBase;
 
 namespace KScheduledTasksLib.Tasks
@@ -107,7 +105,7 @@ namespace KScheduledTasksLib.Tasks
                         return;
                     }
                     Task.TryAppendToOutputlogFile("\r\n\r\n\r\n entered execute\r\n");
-                    if (Task.LoadConfigFile<TaskFirmwareUpdater.ConfigFile>(ID, out configFile))
+                    if (Task.LoadConfigFile<TaskFirmwareUpdater.ConfigFile>(ID, ref configFile))
                     {
                         ConnectionsManager conn = new ConnectionsManager();
 
@@ -158,7 +156,7 @@ namespace KScheduledTasksLib.Tasks
                                                 {
                                                     Task.TryAppendToOutputlogFile("Current IP: " + configFile.IPList[currentIP].ToString() + " KnetID: " + (currentKnetid + 1).ToString() + "\r\n");
                                                     string Boarduuttype = string.Empty;
-                                                    if (conn.compareModel(comparetoName, out Boarduuttype, currentKnetid + 1))
+                                                    if (conn.compareModel(comparetoName, ref Boarduuttype, currentKnetid + 1))
                                                     {
                                                         Task.TryAppendToOutputlogFile("correct model, starting upload " + comparetoName + "\r\n");
 
@@ -282,7 +280,7 @@ namespace KScheduledTasksLib.Tasks
 
                 public ConfigFile(string ownerProgramName, TasksTypes.TASK_TYPE taskType, string ID)
                 {
-                    this.TaskType = TasksTypes.TASK_TYPE.FirmwareUpdater.ToString();
+                    this.TaskType = taskType.ToString();
                     this.OwnerProgramName = ownerProgramName;
                     this.ID = ID;
                 }

@@ -22,7 +22,7 @@ namespace KScheduledTasksLib.Tasks
 
         public override void Execute()
         {
-            LoadConfigFile<ConfigFile>(this.ID, out this.configFile);
+            LoadConfigFile<ConfigFile>(this.ID, ref this.configFile);
 
             MessageBox.Show("Hello, my id is: " + this.ID + System.Environment.NewLine
                 + this.configFile.message);
@@ -63,7 +63,7 @@ namespace KScheduledTasksLib.Tasks
 
             public ConfigFile(string ownerProgramName,TasksTypes.TASK_TYPE taskType, string ID)
             {
-                this.TaskType = TasksTypes.TASK_TYPE.FirmwareUpdater.ToString();
+                this.TaskType = taskType.ToString();
                 this.OwnerProgramName = ownerProgramName;
                 this.ID = ID;
             }

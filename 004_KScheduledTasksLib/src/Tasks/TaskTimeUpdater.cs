@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using KCConnLib;
 using System.Threading;
 namespace KScheduledTasksLib.Tasks
 {
@@ -25,7 +24,7 @@ namespace KScheduledTasksLib.Tasks
                 {
                     return;
                 }
-                if (Task.LoadConfigFile<TaskTimeUpdater.ConfigFile>(this.ID, out this.configFile))
+                if (Task.LoadConfigFile<TaskTimeUpdater.ConfigFile>(this.ID, ref this.configFile))
                 {
                     ConnectionsManager conn = new ConnectionsManager();
                     List<bool> succesList = new List<bool>();
@@ -106,7 +105,7 @@ namespace KScheduledTasksLib.Tasks
             }
             public ConfigFile(string ownerProgramName,TasksTypes.TASK_TYPE taskType, string ID)
             {
-                this.TaskType = TasksTypes.TASK_TYPE.FirmwareUpdater.ToString();
+                this.TaskType = taskType.ToString();
                 this.OwnerProgramName = ownerProgramName;
                 this.ID = ID;
             }

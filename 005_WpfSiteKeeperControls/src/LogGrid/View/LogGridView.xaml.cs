@@ -126,13 +126,14 @@ namespace WpfSiteKeeperControls.LogGrid.View
 
         private void datagridLogRecords_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Clears every flag first and then marks the grid's current selection, so after a user
-            // change the flags match SelectedItems.
-            foreach (LogVM logVM in (this.DataContext as LogGridVM).LogRecordCollection)
+            // Clears the flags of the rows the change unselected and marks those it selected, so after
+            // a user change the flags match SelectedItems (clearing every flag would unselect the
+            // bound rows again).
+            foreach (LogVM logVM in e.RemovedItems)
             {
                 logVM.IsSelected = false;
             }
-            foreach (object logVM in datagridLogRecords.SelectedItems)
+            foreach (object logVM in e.AddedItems)
             {
                 ((LogVM)logVM).IsSelected = true;
             }

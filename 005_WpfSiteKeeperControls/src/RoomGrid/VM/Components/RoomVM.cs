@@ -135,7 +135,7 @@ namespace WpfSiteKeeperControls.RoomGrid.VM.Components
             {
                 // Not cached: every read asks DBManager.Instance again, including each time
                 // NotifyUpdates raises MessageAccess.
-                return DBManager.Instance.GetMessageStatus(IP);
+                return (MessageStatus)DBManager.Instance.GetMessageStatus(IP);
             }
         }
         public bool IsEnableAccess

@@ -1,0 +1,163 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Telvilor.SiteKeeper;
+using Telvilor.SiteKeeper.Controls;
+using Telvilor.SiteKeeper.DB;
+using Telvilor.SiteKeeper.Management;
+using Telvilor.SiteKeeper.RoomManagement;
+using Xunit;
+
+namespace Tests.SiteKeeperProgram
+{
+    // The main window works on Manager.Instance, which the SiteKeeperControls tests use too.
+    [Collection("SiteKeeperControls")]
+    public class MainFormTests : IDisposable
+    {
+        const string SITE = "SiteKeeperProgram site";
+        readonly Manager manager = Manager.Instance;
+
+        public MainFormTests()
+        {
+            manager.RemoveSite(SITE);
+            if (string.IsNullOrWhiteSpace(manager.GetConfigurationRoot())) manager.AddSite("SiteKeeperProgram root");
+            Assert.True(manager.AddSite(SITE));
+        }
+
+        public void Dispose()
+        {
+            manager.RemoveSite(SITE);
+        }
+
+        [Fact]
+        public void RoomGridListsTheTickedRoomsThatPassTheFilter()
+        {
+            Add("127.0.3.31", "Alpha", Status.OK, "SV-551");
+            Add("127.0.3.32", "Beta", Status.ERROR, Manager.NO_COMMUNICATION);
+            Add("127.0.3.33", "Gamma", Status.OK, "SV-551");
+            Add("127.0.3.34", "Delta", Status.Unknown, "");
+            DBManager.Instance.AddLog(DateTime.Now, DBManager.EVENT_CONNECTION_ERROR, SITE, DBManager.SEVERITY_HIGH, "Beta", "127.0.3.32", Manager.NO_COMMUNICATION);
+            using (MainForm form = new MainForm())
+            {
+                // Delta, not polled yet, has no status box to pass.
+                Assert.Equal(new[] { "127.0.3.31", "127.0.3.32", "127.0.3.33" }, Shown(form));
+                ActionCell ok = ActionCellOf(form, "127.0.3.31"), noAnswer = ActionCellOf(form, "127.0.3.32");
+                Assert.True(ok.EnableAccessLinks && ok.EnableRefreshLink && ok.EnableDeleteLink);
+                Assert.False(noAnswer.EnableAccessLinks);
+                Assert.True(noAnswer.EnableRefreshLink && noAnswer.EnableDeleteLink && noAnswer.EnableMessageLink && noAnswer.HasNewMessages);
+
+                TreeView tree = Field<TreeView>(Field<SiteTree>(form, "siteTree"), "tvSiteTree");
+                tree.Nodes.Find("127.0.3.33", true).Single().Checked = false;
+                Assert.Equal(new[] { "127.0.3.31", "127.0.3.32" }, Shown(form));
+
+                RoomFilterControl filter = Field<RoomFilterControl>(form, "roomFilterControl");
+                Field<TextBox>(filter, "tbxFilterName").Text = "ALP";
+                Assert.Equal(new[] { "127.0.3.31" }, Shown(form));
+                Field<TextBox>(filter, "tbxFilterName").Text = "";
+                Field<CheckBox>(filter, "cbxError").Checked = false;
+                Assert.Equal(new[] { "127.0.3.31" }, Shown(form));
+                Field<CheckBox>(filter, "cbxError").Checked = true;
+                Field<IPAddressControl>(filter, "tbxIPRoomFilter").IP = "127.0.3.32";
+                Assert.Equal(new[] { "127.0.3.32" }, Shown(form));
+            }
+        }
+
+        [Fact]
+        public void ActionLinksPollAskAndShowAndDelete()
+        {
+            Add("127.0.3.35", "Echo", Status.OK, "SV-551");
+            Add("127.0.3.36", "Foxtrot", Status.ERROR, Manager.NO_COMMUNICATION);
+            DBManager.Instance.AddLog(DateTime.Now, DBManager.EVENT_CONNECTION_ERROR, SITE, DBManager.SEVERITY_HIGH, "Foxtrot", "127.0.3.36", Manager.NO_COMMUNICATION);
+            using (UdpClient device = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.3.35"), 50000)))
+            using (MainForm form = new MainForm())
+            {
+                IntPtr handle = form.Handle;
+                device.Client.ReceiveTimeout = 5000;
+                Click(form, "127.0.3.35", "_RefreshClick");
+                IPEndPoint from = null;
+                Assert.Equal("#\r", Encoding.ASCII.GetString(device.Receive(ref from)));
+
+                WithDialog(() => Click(form, "127.0.3.35", "_PasswordClick"), dialog =>
+                {
+                    dialog.Controls.OfType<TextBox>().Single().Text = "pw35";
+                    Press(dialog, "OK");
+                });
+                Assert.Equal("pw35", DBManager.Instance.GetDevicePassword("127.0.3.35"));
+
+                Click(form, "127.0.3.36", "_MessageClick");
+                Assert.Equal(1, Field<TabControl>(form, "tabControl").SelectedIndex);
+                DataGridView log = Field<DataGridView>(form, "dgvLog");
+                Assert.NotEmpty(log.Rows);
+                Assert.All(log.Rows.Cast<DataGridViewRow>(), row => Assert.Equal("127.0.3.36", row.Cells[Constants.CLM_LOG_IP].Value));
+
+                WithDialog(() => Click(form, "127.0.3.36", "_DeleteClick"), dialog => Press(dialog, "No"));
+                Application.DoEvents();
+                Assert.NotNull(manager.GetRoomByIP("127.0.3.36"));
+                WithDialog(() => Click(form, "127.0.3.36", "_DeleteClick"), dialog => Press(dialog, "Yes"));
+                Application.DoEvents();
+                Assert.Null(manager.GetRoomByIP("127.0.3.36"));
+                Assert.Equal(new[] { "127.0.3.35" }, Shown(form));
+                Assert.Empty(Field<TreeView>(Field<SiteTree>(form, "siteTree"), "tvSiteTree").Nodes.Find("127.0.3.36", true));
+            }
+        }
+
+        void Add(string ip, string name, Status status, string description)
+        {
+            manager.AddRoom(SITE, ip, "", name, "").RoomStatus = new StatusInfo(status, description);
+        }
+
+        static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        // The IPs this class's rooms show in the room grid (other tests' rooms may be listed too).
+        static string[] Shown(MainForm form)
+        {
+            return Field<DataGridView>(form, "dgvRooms").Rows.Cast<DataGridViewRow>()
+                .Select(row => (string)row.Cells[Constants.CLM_ROOM_IP].Value).Where(ip => ip.StartsWith("127.0.3.3")).ToArray();
+        }
+
+        static ActionCell ActionCellOf(MainForm form, string ip)
+        {
+            return (ActionCell)Field<DataGridView>(form, "dgvRooms").Rows.Cast<DataGridViewRow>()
+                .Single(row => (string)row.Cells[Constants.CLM_ROOM_IP].Value == ip).Cells[Constants.CLM_ROOM_ACTION];
+        }
+
+        // Raises a link's click from the room's action cell, as a mouse click on it does.
+        static void Click(MainForm form, string ip, string cellEvent)
+        {
+            ActionCell cell = ActionCellOf(form, ip);
+            ((Delegate)typeof(ActionCell).GetField(cellEvent, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cell)).DynamicInvoke(cell.RowIndex);
+        }
+
+        // Runs action and answers the modal dialog it opens (the timer ticks inside the dialog's
+        // loop); a dialog still open a tick later is closed, so a wrong answer cannot hang.
+        static void WithDialog(Action action, Action<Form> answer)
+        {
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                Form answered = null;
+                timer.Tick += (o, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (dialog == null) return;
+                    if (dialog == answered) dialog.Close();
+                    else answer(answered = dialog);
+                };
+                timer.Start();
+                action();
+                Assert.NotNull(answered);
+            }
+        }
+
+        static void Press(Form dialog, string text)
+        {
+            dialog.Controls.OfType<Button>().First(b => b.Text == text).PerformClick();
+        }
+    }
+}

@@ -1,0 +1,204 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using Ionic.Zip;
+using KScheduledTasksLib.Tasks;
+using Xunit;
+using Task = KScheduledTasksLib.Tasks.Task;
+
+namespace Tests.TaskExecuter
+{
+    // The device stand-in (stubs/Device) on 127.0.2.10, saving uploads to a temp folder.
+    public class DeviceFixture : IDisposable
+    {
+        public const string Ip = "127.0.2.10";
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "taskexecuter-tests-" + Guid.NewGuid().ToString("N"));
+        readonly Process device;
+
+        public DeviceFixture()
+        {
+            Directory.CreateDirectory(Folder);
+            Directory.CreateDirectory(Path.GetDirectoryName(Task.GetOutputLogPath()));
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Device.exe");
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            device = new Process();
+            device.StartInfo = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + Ip + " 50000 SV-551 \"" + Folder + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            ManualResetEvent listening = new ManualResetEvent(false);
+            device.OutputDataReceived += (s, e) => listening.Set();
+            device.Start();
+            device.BeginOutputReadLine();
+            listening.WaitOne(10000);
+        }
+
+        public void Dispose()
+        {
+            device.Kill();
+            device.WaitForExit(5000);
+            Directory.Delete(Folder, true);
+        }
+    }
+
+    // One class: every task here talks to the same device endpoint and takes the tasks' shared mutex.
+    public class TaskExecuterTests : IClassFixture<DeviceFixture>
+    {
+        readonly DeviceFixture device;
+
+        public TaskExecuterTests(DeviceFixture device)
+        {
+            this.device = device;
+        }
+
+        static string NewId()
+        {
+            return Guid.NewGuid().ToString("N");
+        }
+
+        // Runs the task as TaskExecuter does (factory from the type's name, then Execute) on an STA thread,
+        // and returns what it appended to the output log.
+        static string Execute(TasksTypes.TASK_TYPE type, string id, int timeoutSeconds, Action<Task> run = null)
+        {
+            string logPath = Task.GetOutputLogPath();
+            long start = File.Exists(logPath) ? new FileInfo(logPath).Length : 0;
+            Task task = TasksTypes.TaskFactory(type.ToString(), "Site Control", id);
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try { (run ?? (t => t.Execute()))(task); }
+                catch (Exception e) { error = e; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(timeoutSeconds)), type + " did not finish in time");
+            Assert.Null(error);
+            Task.DeleteConfigFile(id);
+            byte[] log = File.Exists(logPath) ? File.ReadAllBytes(logPath) : new byte[0];
+            return Encoding.UTF8.GetString(log, (int)start, log.Length - (int)start);
+        }
+
+        [Fact]
+        public void MessageBoxTaskShowsTheSavedMessage()
+        {
+            string id = NewId();
+            TaskMessageBox.ConfigFile cf = new TaskMessageBox.ConfigFile("Site Control", TasksTypes.TASK_TYPE.MessageBox, id);
+            cf.message = "Hello from the saved config";
+            Task.SaveConfigFile(id, cf);
+            string shown = null;
+
+            Execute(TasksTypes.TASK_TYPE.MessageBox, id, 30, task =>
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        // Mono's message box form keeps its text in this field.
+                        shown = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                        timer.Stop();
+                        box.Close();
+                    }
+                };
+                timer.Start();
+                task.Execute();
+            });
+
+            Assert.Contains("Hello from the saved config", shown);
+        }
+
+        [Fact]
+        public void TimeUpdaterSendsTheTimeAndLogsTheReply()
+        {
+            string id = NewId();
+            TaskTimeUpdater.ConfigFile cf = new TaskTimeUpdater.ConfigFile("Site Control", TasksTypes.TASK_TYPE.TimeUpdater, id);
+            cf.IPList.Add(DeviceFixture.Ip);
+            Task.SaveConfigFile(id, cf);
+
+            string log = Execute(TasksTypes.TASK_TYPE.TimeUpdater, id, 60);
+
+            Assert.Matches(DeviceFixture.Ip + @"  ~01@TIME \w+, [\d.]+, [\d:]+ OK", log);
+        }
+
+        [Fact]
+        public void FirmwareUpdaterUploadsTheFileOncePerKnetId()
+        {
+            string id = NewId();
+            string file = Path.Combine(device.Folder, "source", "SV_551_MASTER_V1.0.kfw");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            byte[] firmware = new byte[3000];
+            new Random(6).NextBytes(firmware);
+            File.WriteAllBytes(file, firmware);
+            TaskFirmwareUpdater.ConfigFile cf = new TaskFirmwareUpdater.ConfigFile("Site Control", TasksTypes.TASK_TYPE.FirmwareUpdater, id);
+            cf.IPList.Add(DeviceFixture.Ip);
+            cf.FileList.Add(file);
+            Task.SaveConfigFile(id, cf);
+
+            string log = Execute(TasksTypes.TASK_TYPE.FirmwareUpdater, id, 300);
+
+            Assert.Equal(5, Regex.Matches(log, "Upload Finished").Count);
+            Assert.Equal(firmware, File.ReadAllBytes(Path.Combine(device.Folder, "SV_551_MASTER_V1.0.kfw")));
+        }
+
+        [Fact]
+        public void ConfigurationUpdaterRewritesIpAndRoomAndUploadsTheZip()
+        {
+            string id = NewId();
+            string file = Path.Combine(device.Folder, "source", "SV-551-Configuration-Test.kpt");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            using (ZipFile zip = new ZipFile())
+            {
+                zip.Password = "123";
+                zip.AddEntry("ethernetConfig.js", "var ip = \"192.168.0.100\";\nvar roomName = \"Old Room\";\n", new UTF8Encoding(false));
+                zip.Save(file);
+            }
+            TaskConfigurationUpdater.ConfigFile cf = new TaskConfigurationUpdater.ConfigFile("Site Control", TasksTypes.TASK_TYPE.ConfigurationUpdater, id);
+            cf.IPList.Add(DeviceFixture.Ip);
+            cf.RoomList.Add("Room A");
+            cf.FileList.Add(file);
+            Task.SaveConfigFile(id, cf);
+
+            string log = Execute(TasksTypes.TASK_TYPE.ConfigurationUpdater, id, 120);
+
+            Assert.Contains("Upload Finished", log);
+            MemoryStream entry = new MemoryStream();
+            using (ZipFile received = ZipFile.Read(Path.Combine(device.Folder, "SV-551-Configuration-Test.kpt")))
+                received["ethernetConfig.js"].ExtractWithPassword(entry, "123");
+            Assert.Equal("var ip = \"" + DeviceFixture.Ip + "\";\nvar roomName = \"Room A\";\n", Encoding.ASCII.GetString(entry.ToArray()));
+        }
+
+        [Fact]
+        public void ConfigFileRoundTripsAndAFailedLoadKeepsTheDefault()
+        {
+            string id = NewId();
+            TaskFirmwareUpdater.ConfigFile saved = new TaskFirmwareUpdater.ConfigFile("Site Control", TasksTypes.TASK_TYPE.FirmwareUpdater, id);
+            saved.IPList.Add("127.0.2.11");
+            saved.FileList.Add("a.kfw");
+            Assert.True(Task.SaveConfigFile(id, saved));
+
+            TaskFirmwareUpdater.ConfigFile loaded = new TaskFirmwareUpdater.ConfigFile();
+            Assert.True(Task.LoadConfigFile(id, ref loaded));
+            Assert.Equal(new object[] { "FirmwareUpdater", "Site Control", id, "127.0.2.11", "a.kfw" },
+                new object[] { loaded.TaskType, loaded.OwnerProgramName, loaded.ID, loaded.IPList.Single(), loaded.FileList.Single() });
+
+            Task.DeleteConfigFile(id);
+            TaskFirmwareUpdater.ConfigFile kept = loaded;
+            Assert.False(Task.LoadConfigFile(id, ref kept));
+            Assert.Same(loaded, kept);
+        }
+
+        [Fact]
+        public void EachTaskReportsItsOwnType()
+        {
+            foreach (TasksTypes.TASK_TYPE type in new[] { TasksTypes.TASK_TYPE.MessageBox, TasksTypes.TASK_TYPE.TimeUpdater, TasksTypes.TASK_TYPE.FirmwareUpdater, TasksTypes.TASK_TYPE.ConfigurationUpdater })
+                Assert.Equal(type, TasksTypes.TaskFactory(type.ToString(), "Site Control", NewId()).TaskType);
+        }
+    }
+}
