@@ -192,7 +192,7 @@ namespace Telvilor.SiteKeeper
                 BeginInvoke(new MethodInvoker(() =>
                 {
                     Manager.Instance.RemoveRoom(ip);
-
+                    siteTree.RemoveRoomFromTree(ip);
                 }));
             }
         }

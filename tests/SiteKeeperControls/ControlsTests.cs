@@ -10,10 +10,10 @@ using Xunit;
 namespace Tests.SiteKeeperControls
 {
     // WinForms controls are built one test at a time.
-    [CollectionDefinition("SiteKeeperControls")]
-    public class SiteKeeperControlsCollection { }
+    [CollectionDefinition("SiteKeeper")]
+    public class SiteKeeperCollection { }
 
-    [Collection("SiteKeeperControls")]
+    [Collection("SiteKeeper")]
     public class ControlsTests
     {
         internal static T Find<T>(Control parent, string name) where T : Control

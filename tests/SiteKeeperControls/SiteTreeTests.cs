@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.SiteKeeperControls
 {
-    [Collection("SiteKeeperControls")]
+    [Collection("SiteKeeper")]
     public class SiteTreeTests
     {
         [Fact]

@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Tests.SiteKeeperModel
 {
+    [Collection("SiteKeeper")]
     public class DBManagerTests
     {
         [Fact]

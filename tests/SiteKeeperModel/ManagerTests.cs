@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Tests.SiteKeeperModel
 {
+    [Collection("SiteKeeper")]
     public class ManagerTests
     {
         [Fact]

@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Tests.SiteKeeperModel
 {
+    [Collection("SiteKeeper")]
     public class PollRoomTests
     {
         const string Answering = "127.0.3.81";

@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.SiteKeeperProgram
 {
     // The main window works on Manager.Instance, which the SiteKeeperControls tests use too.
-    [Collection("SiteKeeperControls")]
+    [Collection("SiteKeeper")]
     public class MainFormTests : IDisposable
     {
         const string SITE = "SiteKeeperProgram site";
