@@ -48,7 +48,9 @@ namespace Tests.TaskExecuter
         }
     }
 
-    // One class: every task here talks to the same device endpoint and takes the tasks' shared mutex.
+    // One class: every task here talks to the same device endpoint and takes the tasks' shared mutex. The tasks'
+    // connections bind SydaLia's saved local port, so other UDP tests that bind it sit in the same collection.
+    [Collection("SydaLia local port")]
     public class TaskExecuterTests : IClassFixture<DeviceFixture>
     {
         readonly DeviceFixture device;
