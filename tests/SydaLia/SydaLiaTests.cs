@@ -15,6 +15,7 @@ using Xunit;
 namespace Tests.SydaLiaLib
 {
     // All tests that talk UDP sit in this class: they share the device address and the library's static GEDID line helper.
+    [Collection("SydaLia local port")]
     public class SydaLiaUdpTests
     {
         static readonly IPEndPoint DeviceAt = new IPEndPoint(IPAddress.Parse("127.0.1.11"), 50000);
