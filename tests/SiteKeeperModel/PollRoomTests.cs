@@ -18,6 +18,12 @@ namespace Tests.SiteKeeperModel
         const string Answering = "127.0.3.81";
         const string Silent = "127.0.3.82";
 
+        public PollRoomTests()
+        {
+            // The other parts' connections in this process save a fixed UDP local port, which every poll would then bind.
+            new SydaLia.Connections.ConnectionUDP().LocalPort = 0;
+        }
+
         // Answers the handshake and the model query on Answering:50000 as a device does.
         static UdpClient StartDevice(string model)
         {

@@ -23,6 +23,8 @@ namespace Tests.SiteKeeperProgram
 
         public MainFormTests()
         {
+            // The other parts' connections in this process save a fixed UDP local port, which every poll would then bind.
+            new SydaLia.Connections.ConnectionUDP().LocalPort = 0;
             manager.RemoveSite(SITE);
             if (string.IsNullOrWhiteSpace(manager.GetConfigurationRoot())) manager.AddSite("SiteKeeperProgram root");
             Assert.True(manager.AddSite(SITE));

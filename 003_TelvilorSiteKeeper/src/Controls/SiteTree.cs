@@ -375,6 +375,7 @@ namespace Telvilor.SiteKeeper.Controls
                                         node.ImageIndex = 1;
                                         node.SelectedImageIndex = 1;
                                         targetNode.Nodes.Add(node);
+                                        Manager.Instance.PollRoom(ip, false);
                                         count++;
                                     }
                                 }
@@ -392,7 +393,8 @@ namespace Telvilor.SiteKeeper.Controls
                         }
                         catch (DBManagerException) { }
 
-                        Manager.Instance.PollRoom(addRoomDialog.IP, false);
+                        if (!addRoomDialog.RangeMode)
+                            Manager.Instance.PollRoom(addRoomDialog.IP, false);
                     }
                 }
             }
