@@ -135,6 +135,7 @@ namespace Telvilor.KNet.Connectivity
                     UdpSocket.Client.Blocking = true;
                     returnedBytes = UdpSocket.Receive(ref endPoint);
                     returnedMessage = Encoding.ASCII.GetString(returnedBytes);
+                    FireOnResponce(returnedMessage);
                 }
             }
             catch (SocketException socEx)

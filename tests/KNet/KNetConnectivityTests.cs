@@ -1,30 +1,21 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using Telvilor.KNet.Connectivity;
 using Telvilor.KNet.Connectivity.Exceptions;
+using Tests.TaskExecuter;
 using Xunit;
 
 namespace Tests.KNet
 {
-    public class KNetConnectivityTests
+    public class KNetConnectivityTests : IClassFixture<DeviceFixture>
     {
-        // A connection that records what is sent and answers "#LOAD" with READY, as a device would.
-        class RecordingConnection : KNetConnection
+        readonly DeviceFixture device;
+
+        public KNetConnectivityTests(DeviceFixture device)
         {
-            public readonly List<byte[]> Sent = new List<byte[]>();
-            public override bool Connect() { return true; }
-            public override void Disconnect() { }
-            public override string Receive() { return ""; }
-            public override bool Send(byte[] command)
-            {
-                Sent.Add(command);
-                if (Encoding.UTF8.GetString(command).StartsWith("#LOAD"))
-                    FireOnResponce("~01@LOAD READY\r\n");
-                return true;
-            }
+            this.device = device;
         }
 
         [Fact]
@@ -54,29 +45,31 @@ namespace Tests.KNet
             Assert.IsAssignableFrom<KNetConnectionExceptionBase>(ex);
         }
 
+        // Through an IPConnection to the device stand-in: the caller's receiving drives READY -> packets -> LOAD OK.
         [Fact]
-        public void SendFileSendsTheHeaderThenChecksummedPackets()
+        public void SendFileOverIPUploadsTheFileAndRepliesAndErrorsArePassedOn()
         {
             string path = Path.Combine(Path.GetTempPath(), "knet_upload.bin");
-            byte[] data = new byte[60];
+            byte[] data = new byte[120];
             for (int i = 0; i < data.Length; i++) data[i] = (byte)(200 + i % 50);
             File.WriteAllBytes(path, data);
 
-            var connection = new RecordingConnection();
-            Assert.True(new KNetCommand(connection).SendFile(path));
+            var connection = new IPConnection(IPAddress.Parse(DeviceFixture.Ip), 3000, 50000);
+            connection.Connect();
+            var command = new KNetCommand(connection);
+            string arrived = null, error = null;
+            command.OnCommandReplyArrived += name => arrived = name;
+            Assert.True(command.SendFile(path));
+            while (arrived == null) connection.Receive();
+            Assert.Equal(path, arrived);
+            Assert.Equal(data, File.ReadAllBytes(Path.Combine(device.Folder, "knet_upload.bin")));
 
-            Assert.Equal("#LOAD " + path + ",60\r", Encoding.UTF8.GetString(connection.Sent[0]));
-            Assert.Equal(3, connection.Sent.Count);
-            byte[] first = connection.Sent[1], second = connection.Sent[2];
-            Assert.Equal(new byte[] { 0, 1, 0, 56 }, new[] { first[0], first[1], first[2], first[3] });
-            Assert.Equal(60, first.Length);
-            Assert.Equal(new byte[] { 0, 2, 0, 8 }, new[] { second[0], second[1], second[2], second[3] });
-            Assert.Equal(12, second.Length);
-
-            int sum = 0;
-            for (int i = 54; i < 60; i++) sum += data[i];
-            Assert.Equal((byte)((sum / 256) % 256), second[10]);
-            Assert.Equal((byte)(sum % 256), second[11]);
+            var other = new KNetCommand(connection);
+            other.OnError += reply => error = reply;
+            other.Send("#NOSUCH\r");
+            connection.Receive();
+            Assert.StartsWith("~01@ERR", error);
+            connection.Dispose();
         }
     }
 }
