@@ -29,28 +29,28 @@ namespace SydaLia
                     settings[name] = section.Settings.Get(name).Value.ValueXml.InnerText;
             }
             Connection connection;
-            if (settings.connectionSelected == "UDP")
-            {
-                ConnectionParamsUDP udpParams = new ConnectionParamsUDP();
-                udpParams.ipAddress = IPAddress.Parse(settings.udpAddress);
-                udpParams.port = int.Parse(settings.udpPort);
-                connection = new ConnectionUDP();
-                connection.addConnectionParams(udpParams);
-            }
-            else
-            {
-                ConnectionParamSerial serialParams = new ConnectionParamSerial();
-                serialParams.connection_type = settings.connectionSelected == "USB" ? CONNECTION_TYPE.USB : CONNECTION_TYPE.SERIAL;
-                serialParams.Port = settings.connectionSelected == "USB" ? settings.usbPort : settings.serialPort;
-                serialParams.baud = int.Parse(settings.serialBaud);
-                serialParams.hasReceiveThread = true;
-                connection = new ConnectionSerial();
-                connection.addConnectionParams(serialParams);
-            }
-            connection.protocol = new Protocol3000();
-
             try
             {
+                if (settings.connectionSelected == "UDP")
+                {
+                    ConnectionParamsUDP udpParams = new ConnectionParamsUDP();
+                    udpParams.ipAddress = IPAddress.Parse(settings.udpAddress);
+                    udpParams.port = int.Parse(settings.udpPort);
+                    connection = new ConnectionUDP();
+                    connection.addConnectionParams(udpParams);
+                }
+                else
+                {
+                    ConnectionParamSerial serialParams = new ConnectionParamSerial();
+                    serialParams.connection_type = settings.connectionSelected == "USB" ? CONNECTION_TYPE.USB : CONNECTION_TYPE.SERIAL;
+                    serialParams.Port = settings.connectionSelected == "USB" ? settings.usbPort : settings.serialPort;
+                    serialParams.baud = int.Parse(settings.serialBaud);
+                    serialParams.hasReceiveThread = true;
+                    connection = new ConnectionSerial();
+                    connection.addConnectionParams(serialParams);
+                }
+                connection.protocol = new Protocol3000();
+
                 connection.Connect();
             }
             catch (Exception e)
@@ -66,7 +66,7 @@ namespace SydaLia
 
             foreach (string arg in args)
             {
-                Console.WriteLine(connection.SendWaitResponse(arg + "\r").TrimEnd());
+                Console.WriteLine(connection.SendWaitResponse(arg + "\r", "\r\n").TrimEnd());
             }
             connection.Disconnect();
             return 0;

@@ -130,7 +130,7 @@ namespace Tests.SydaLiaLib
         [Fact]
         public void P3001CommandIsComposedFromTheDeviceFileSentAndItsReplyParsed()
         {
-            using (Peer peer = new Peer(r => r == "#VOLUME 40\r" ? new[] { "~01@VOLUME 40 OK\r" } : null))
+            using (Peer peer = new Peer(r => r == "#VOLUME 40\r" ? new[] { "~01@VOLUME 40 OK\r\n" } : null))
             {
                 Connection connection = Open(new Protocol3000());
                 Protocol3001 p3001 = new Protocol3001();

@@ -20,7 +20,7 @@ namespace SydaLia.XmlDevice
             if (data == "") return null;
 
             XmlDeviceInfoFile.P3001.Command retCommand= null;
-            string[] buferData = Regex.Split(data, "\r\n");
+            string[] buferData = Regex.Split(data.TrimEnd('\r', '\n'), "\r\n");
             if (buferData.Length > 1)
             {
                 foreach (string item in buferData)
