@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -10,6 +12,7 @@ using SydaLia.Connections;
 using SydaLia.KMessage;
 using SydaLia.Parameters;
 using SydaLia.Protocols;
+using SydaLia.XmlDevice;
 using Xunit;
 
 namespace Tests.SydaLiaLib
@@ -215,10 +218,160 @@ namespace Tests.SydaLiaLib
                 connection.Disconnect();
             }
         }
+        [Fact]
+        public void StartPrintsTheReplyOrNoConnection()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sydalia-start")).FullName, exe = typeof(Connection).Assembly.Location;
+            File.Copy(exe, Path.Combine(dir, "SydaLia.exe"), true);
+            Func<string, string> run = address =>
+            {
+                File.WriteAllText(Path.Combine(dir, "SydaLia.exe.config"), File.ReadAllText(exe + ".config").Replace("192.168.1.39", address));
+                Process p = Process.Start(new ProcessStartInfo("mono", "\"" + dir + "/SydaLia.exe\" \"#1@MODEL?\"") { UseShellExecute = false, RedirectStandardOutput = true });
+                string last = p.StandardOutput.ReadToEnd().Trim().Split('\n').Last();
+                p.WaitForExit();
+                return p.ExitCode + ":" + last;
+            };
+            using (new Peer(r => r == "#\r" ? new[] { "~01@ OK\r\n" } : r == "#1@MODEL?\r" ? new[] { "~01@MODEL VS-1\r\n" } : null))
+                Assert.Equal("0:~01@MODEL VS-1", run("127.0.1.11"));
+            Assert.Equal("1:No connection: UDP on 127.0.1.11:50000", run("127.0.1.11"));
+            Assert.StartsWith("1:No connection: ", run("192.168.1.300"));
+        }
+
+        [Fact]
+        public void IsSecureTellsTheDevicesSecurityState()
+        {
+            string state = "OFF";
+            using (new Peer(r => r == "#SECUR?\r" ? new[] { "~01@SECUR " + state + "\r\n" } : null))
+            {
+                Connection connection = Open(new Protocol3000());
+                Assert.False(connection.isSecure());
+                state = "ON";
+                connection.protocol = new Protocol3000();
+                Assert.True(connection.isSecure());
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void SendWaitResponseBufferReturnsTheReplyBytes()
+        {
+            string reply = "~01@MODEL VS-\u00e91 OK\r\n";
+            using (new Peer(r => r == "#MODEL?\r" ? new[] { reply } : null))
+            {
+                Connection connection = Open(new Protocol3000());
+                Assert.Equal(Latin1.GetBytes(reply), connection.SendCommandWaitResponseBuffer("MODEL", true));
+                Assert.Equal(Protocol.DATA_TYPE.READ_LINE, connection.protocol.data_type);
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void DeviceDetailsAreReadAndSetThroughTheTable()
+        {
+            using (new Peer(r => r == "#VOLUME?\r" ? new[] { "~01@VOLUME 40\r\n" } : r == "#VOLUME 50\r" ? new[] { "~01@VOLUME 50 OK\r\n" } : null))
+            {
+                Connection connection = Open(new Protocol3000());
+                connection.protocol.GetXmlParser().Commands.Add(new ProtocolXmlFile.Command { Id = "VOLUME", Name = "Volume", GroupId = "AUDIO",
+                    Get = { Request = "VOLUME?", Response = "VOLUME" }, Set = { Request = "VOLUME", Response = "VOLUME" } });
+                List<DeviceDetail> details = null;
+                connection.retrieveDeviceDetailsByGroupID(ref details, "AUDIO");
+                Assert.Equal(new[] { "Volume", " 40", "True" }, new[] { details[0].Name, details[0].Value, details[0].Editable.ToString() });
+
+                details[0].Value = "50";
+                Assert.Equal(" 50 OK", connection.setDeviceDetail(details[0]));
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void EdidUploadDeliversTheBlockInAcknowledgedPackets()
+        {
+            byte[] edid = Enumerable.Range(0, 128).Select(i => (byte)(i * 2)).ToArray();
+            List<byte> got = new List<byte>();
+            using (new Peer(r =>
+            {
+                byte[] p = Latin1.GetBytes(r);
+                got.AddRange(p.Skip(4).Take(p.Length - 6));
+                string ack = "~01@" + p[1].ToString("X4") + " OK\r\n";
+                return got.Count < 128 ? new[] { ack } : new[] { ack, "~01@LOAD e.bin,128 OK\r\n" };
+            }))
+            {
+                ConnectionUDP connection = Open(new Protocol3000());
+                Assert.Contains(" OK", connection.SendEDIDFileWaitResponse(edid));
+                Assert.Equal(edid, got);
+                connection.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void CycleSenderSendsItsQueuedCommandsInTurn()
+        {
+            using (Peer peer = new Peer(r => null))
+            {
+                Connection connection = Open(new Protocol3000());
+                connection.CycleSender.addCommandToSendQueue("MODEL", true);
+                connection.CycleSender.addCommandToSendQueue("HANDSHAKE", true);
+                connection.CycleSender.setSingleCycle(true);
+                connection.CycleSender.setSendInterval(50);
+                connection.CycleSender.setEnable(true);
+                Assert.True(peer.Got("#\r"));
+                Assert.Equal(new[] { "#MODEL?\r", "#\r" }, peer.Received);
+                connection.Disconnect();
+            }
+        }
     }
 
     public class SydaLiaParsingTests
     {
+        [Fact]
+        public void OtherProtocolsBuildCommandsAndTurnRepliesIntoEvents()
+        {
+            List<string> got = new List<string>();
+            Protocol2000 p2000 = new Protocol2000();
+            p2000.dataReceived += (d, t, k) => got.Add("2000 " + k);
+            byte[] reply = { 0x41, 0x81, 0x80, 0x83 };
+            p2000.parseData(ref reply);
+
+            ProtocolLuments lumens = new ProtocolLuments();
+            lumens.dataReceived += (d, t, k) => got.Add(t + " " + d[0] + " " + k);
+            lumens.parseData("~02@MODEL VS-1 OK\r\n");
+            ProtocolMV5 mv5 = new ProtocolMV5();
+            mv5.parseData("~01@ OK\r\n");
+
+            PLumensNative native = new PLumensNative();
+            native.dataReceived += (d, t, k) => got.Add(t);
+            reply = Encoding.ASCII.GetBytes("Z 0 0\r\n>");
+            native.parseData(ref reply);
+
+            ProtocolRFC rfc = new ProtocolRFC { PacketsQueue = new PacketQueue(0) };
+            byte[] packet = { 1, 2, 3 }, queued = new byte[30];
+            rfc.parseData(ref packet);
+            rfc.PacketsQueue.GetNextPacket(ref queued);
+
+            ProtocolRawData raw = new ProtocolRawData { IDforRecieveDataHandler = "raw" };
+            raw.dataReceivedWithID += (s, e) => got.Add(e.id + e.data.Length);
+            raw.parseData(ref queued);
+
+            Assert.Equal(new[] { "#MODEL?\r", "#MODEL?1,2\r", "#\r", "Y 0 0\r", "#MODEL? 1\r" }, new[] { p2000.GetCommand("MODEL", true, true),
+                lumens.GetCommand("MODEL", new[] { "1", "2" }, true, true), Encoding.ASCII.GetString(mv5.handshake()),
+                Encoding.ASCII.GetString(native.handshake()), rfc.GetCommand("MODEL", new[] { "1" }, true, true) });
+            Assert.True(mv5.handShakeReceived);
+            Assert.Equal(new byte[] { 1, 2, 3, 0 }, queued.Take(4));
+            Assert.Equal(new[] { "2000 3", "MODEL VS-1 2", "HANDSHAKE", "raw30" }, got);
+        }
+
+        [Fact]
+        public void DeviceFileSavedAndLoadedKeepsItsCommands()
+        {
+            XmlDeviceInfoFile file = null, back = null;
+            string path = Path.GetTempFileName();
+            XmlDeviceInfoFile.LoadXml("test.xml", ref file);
+            Assert.Equal("OK", XmlDeviceInfoFile.SaveXml(path, file));
+            Assert.Equal("OK", XmlDeviceInfoFile.LoadXml(path, ref back));
+            Assert.Equal(new[] { "HANDSHAKE", "MODEL", "VOLUME" }, back.Protocol3001.Commands.Select(c => c.Name));
+            Assert.Equal(100, back.getCommand("VOLUME", 0).ReplyParameters[0].Format.Max);
+        }
+
         [Fact]
         public void P3000LinesBecomeEvents()
         {
