@@ -231,8 +231,10 @@ namespace Tests.SydaLiaLib
                 p.WaitForExit();
                 return p.ExitCode + ":" + last;
             };
+            Stopwatch watch = Stopwatch.StartNew();
             using (new Peer(r => r == "#\r" ? new[] { "~01@ OK\r\n" } : r == "#1@MODEL?\r" ? new[] { "~01@MODEL VS-1\r\n" } : null))
                 Assert.Equal("0:~01@MODEL VS-1", run("127.0.1.11"));
+            Assert.InRange(watch.ElapsedMilliseconds, 0, 4000); // the reply line ends the wait, not the 5 s timeout
             Assert.Equal("1:No connection: UDP on 127.0.1.11:50000", run("127.0.1.11"));
             Assert.StartsWith("1:No connection: ", run("192.168.1.300"));
         }
