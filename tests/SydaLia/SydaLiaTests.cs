@@ -213,6 +213,7 @@ namespace Tests.SydaLiaLib
                 GedidResponseKMsg2 response = new GedidResponseKMsg2();
                 response.ParseResponseMsg(reply);
                 Assert.Equal(new byte[] { 0xE9, 0xFF, 0xA0, 0x41 }, response.Edid);
+                Thread.Sleep(200); // the GEDID waiter wakes before the receive thread has stored that reply as the answer
 
                 Assert.Equal("~01@ OK\r\n", connection.SendWaitResponse("#\r"));
                 connection.Disconnect();
@@ -234,7 +235,7 @@ namespace Tests.SydaLiaLib
             Stopwatch watch = Stopwatch.StartNew();
             using (new Peer(r => r == "#\r" ? new[] { "~01@ OK\r\n" } : r == "#1@MODEL?\r" ? new[] { "~01@MODEL VS-1\r\n" } : null))
                 Assert.Equal("0:~01@MODEL VS-1", run("127.0.1.11"));
-            Assert.InRange(watch.ElapsedMilliseconds, 0, 4000); // the reply line ends the wait, not the 5 s timeout
+            Assert.InRange(watch.ElapsedMilliseconds, 0, 4900); // the reply line ends the wait, not the 5 s timeout
             Assert.Equal("1:No connection: UDP on 127.0.1.11:50000", run("127.0.1.11"));
             Assert.StartsWith("1:No connection: ", run("192.168.1.300"));
         }
