@@ -1,13 +1,16 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Ionic.Zip;
+using KScheduledTasksLib;
 using KScheduledTasksLib.Tasks;
 using Xunit;
 using Task = KScheduledTasksLib.Tasks.Task;
@@ -127,6 +130,45 @@ namespace Tests.TaskExecuter
             string log = Execute(TasksTypes.TASK_TYPE.TimeUpdater, id, 60);
 
             Assert.Matches(DeviceFixture.Ip + @"  ~01@TIME \w+, [\d.]+, [\d:]+ OK", log);
+        }
+
+        [Fact]
+        public void CommandLineStartRunsTheSavedTaskAndLogsTheReply()
+        {
+            string id = NewId();
+            TaskTimeUpdater.ConfigFile cf = new TaskTimeUpdater.ConfigFile("Site Control", TasksTypes.TASK_TYPE.TimeUpdater, id);
+            cf.IPList.Add(DeviceFixture.Ip);
+            Task.SaveConfigFile(id, cf);
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TaskExecuter.exe");
+
+            string log = Execute(TasksTypes.TASK_TYPE.TimeUpdater, id, 60, t => Process.Start("mono", "\"" + exe + "\" \"Site Control\" TimeUpdater " + id).WaitForExit());
+
+            Assert.Matches(DeviceFixture.Ip + @"  ~01@TIME \w+, [\d.]+, [\d:]+ OK", log);
+        }
+
+        [DllImport("__Internal")]
+        static extern void mono_runtime_set_main_args(int argc, string[] argv);
+
+        // The firmware demo button of TaskExecuter started with no argument (FrmMain reads the process's arguments).
+        [Fact]
+        public void FirmwareDemoButtonUploadsTheSetFileToTheSetDevice()
+        {
+            string file = Path.Combine(device.Folder, "source", "SV_551_DEMO.kfw");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            byte[] firmware = new byte[2000];
+            new Random(7).NextBytes(firmware);
+            File.WriteAllBytes(file, firmware);
+            SettingsBase settings = (SettingsBase)typeof(FrmMain).Assembly.GetType("KScheduledTasksLib.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["firmwareDemoIPs"] = DeviceFixture.Ip;
+            settings["firmwareDemoFile"] = file;
+            string[] args = Environment.GetCommandLineArgs();
+            mono_runtime_set_main_args(1, args);
+
+            Execute(TasksTypes.TASK_TYPE.FirmwareUpdater, "37d9996fae54489294c86d943af74128", 300,
+                t => typeof(FrmMain).GetMethod("button1_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new FrmMain(), new object[] { null, EventArgs.Empty }));
+            mono_runtime_set_main_args(args.Length, args);
+
+            Assert.Equal(firmware, File.ReadAllBytes(Path.Combine(device.Folder, "SV_551_DEMO.kfw")));
         }
 
         [Fact]
