@@ -7,6 +7,7 @@
  * to the tray icon.
  */
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
@@ -40,12 +41,12 @@ namespace Telvilor.SiteKeeper
             Bounds = new Rectangle(Properties.Settings.Default.Left, Properties.Settings.Default.Top, Properties.Settings.Default.Width, Properties.Settings.Default.Height);
 
             ActionColumn clmActions = new ActionColumn();
-            clmActions.WebAccesClick += rowIndex => Process.Start(string.Format(Constants.HTTP_FORMAT, RoomAt(rowIndex).IP));
+            clmActions.WebAccesClick += rowIndex => OpenWebPage(string.Format(Constants.HTTP_FORMAT, RoomAt(rowIndex).IP));
             clmActions.RefreshClick += rowIndex => Manager.Instance.PollRoom(RoomAt(rowIndex).IP, false);
             clmActions.DeleteClick += DeleteRoom;
             clmActions.MessageClick += ShowRoomLog;
             clmActions.PasswordClick += SetDevicePassword;
-            clmActions.MinimumWidth = 340;
+            clmActions.MinimumWidth = 370;
             AddColumn(dgvRooms, new DataGridViewCheckBoxColumn(), Constants.CLM_ROOM_ENABLE, LocalizationSiteKeeper.enable);
             AddColumn(dgvRooms, new RoomStatusColumn(), Constants.CLM_ROOM_STATUS, LocalizationSiteKeeper.status);
             AddColumn(dgvRooms, new DataGridViewTextBoxColumn(), Constants.CLM_ROOM_IP, "IP");
@@ -194,6 +195,21 @@ namespace Telvilor.SiteKeeper
                     Manager.Instance.RemoveRoom(ip);
                     siteTree.RemoveRoomFromTree(ip);
                 }));
+            }
+        }
+
+        /// <summary>
+        /// Mono's Process.Start cannot open a URL (Win32Exception), so there xdg-open opens it.
+        /// </summary>
+        private static void OpenWebPage(string url)
+        {
+            try
+            {
+                Process.Start(url);
+            }
+            catch (Win32Exception)
+            {
+                Process.Start("xdg-open", url);
             }
         }
 

@@ -566,6 +566,7 @@ namespace Telvilor.SiteKeeper.Controls
                 Room sourceRoom = Manager.Instance.GetRoomByIP(sourceNode.Name);
                 TreeNode cloneNode = new TreeNode(sourceNode.Text, sourceNode.ImageIndex, sourceNode.SelectedImageIndex);
                 cloneNode.Name = sourceNode.Name;
+                cloneNode.Checked = sourceNode.Checked;
                 // Move, scenario 1 - moving a node under an existing node in the tree
                 // insert at same level				
                 if (sourceNode.Index > targetNode.Index) targetNode.Parent.Nodes.Insert(targetNode.Index, cloneNode);
@@ -580,6 +581,7 @@ namespace Telvilor.SiteKeeper.Controls
                     Manager.Instance.RemoveRoom(sourceRoom.IP);
                     // Add the Room to his new Site:
                     Manager.Instance.AddRoom(targetNode.Parent.Text, sourceRoom.IP, sourceRoom.Description, sourceRoom.Name, sourceRoom.LoginPassword);
+                    Manager.Instance.PollRoom(sourceRoom.IP, false);
                 }
             }
         }

@@ -21,7 +21,8 @@
  *                                                    Protocol 3000) on a worker thread, or on the
  *                                                    calling thread when wait; sets RoomStatus and
  *                                                    logs each change of it (DBManager.AddLog)
- *   SMTPSettings GetSMTPSettings() / void SetSMTPSettings(SMTPSettings)   kept in the same file
+ *   SMTPSettings GetSMTPSettings() / void SetSMTPSettings(SMTPSettings)   kept in the same file,
+ *                                                    saved without raising RoomsChanged (no room changes)
  */
 using System;
 using System.Collections.Generic;
@@ -209,7 +210,7 @@ namespace Telvilor.SiteKeeper.Management
         public void SetSMTPSettings(SMTPSettings settings)
         {
             configuration.SMTP = settings;
-            Changed();
+            Changed(false);
         }
 
         public void PollRoom(string ip, bool wait)
@@ -312,9 +313,9 @@ namespace Telvilor.SiteKeeper.Management
         }
 
         /// <summary>
-        /// Saves the configuration and tells the window.
+        /// Saves the configuration and, when a room may have changed, tells the window.
         /// </summary>
-        private void Changed()
+        private void Changed(bool roomsChanged = true)
         {
             try
             {
@@ -327,7 +328,10 @@ namespace Telvilor.SiteKeeper.Management
             {
                 Trace.WriteLine(Constants.MESS_CANNOT_SAVE_CONF + ex.Message);
             }
-            RaiseRoomsChanged();
+            if (roomsChanged)
+            {
+                RaiseRoomsChanged();
+            }
         }
 
         private void RaiseRoomsChanged()

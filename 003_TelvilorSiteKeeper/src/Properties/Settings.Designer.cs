@@ -99,7 +99,7 @@ namespace Telvilor.SiteKeeper.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("1163")]
+        [global::System.Configuration.DefaultSettingValueAttribute("1400")]
         public int Width {
             get {
                 return ((int)(this["Width"]));
