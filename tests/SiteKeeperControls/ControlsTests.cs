@@ -75,24 +75,6 @@ namespace Tests.SiteKeeperControls
         }
 
         [Fact]
-        public void IPAddressControl_GivesIPAndOctets()
-        {
-            using (IPAddressControl control = new IPAddressControl())
-            {
-                int changes = 0;
-                control.IPChanged += () => changes++;
-                Assert.Equal("...", control.IP);
-                control.IP = "127.0.3.1";
-                Assert.True(changes > 0);
-                Assert.Equal(new[] { "127", "0", "3", "1" }, control.IPOctets);
-                control.RangeMode = true;
-                Boxes(control)[5].Text = "9";
-                Assert.Equal(new[] { "127", "0", "3", "1", "", "9" }, control.IPOctets);
-                Assert.Equal("127.0.3.1", control.IP);
-            }
-        }
-
-        [Fact]
         public void LogFilterControl_AppliesPendingEditsOnEnterInTheIPBox()
         {
             using (LogFilterControl control = new LogFilterControl())

@@ -1,10 +1,14 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Telvilor.SiteKeeper.Controls;
 using Telvilor.SiteKeeper.Management;
+using Telvilor.SiteKeeper.RoomManagement;
+using Tests.SiteKeeperModel;
+using Tests.SiteKeeperProgram;
 using Xunit;
 
 namespace Tests.SiteKeeperControls
@@ -45,6 +49,60 @@ namespace Tests.SiteKeeperControls
             Assert.DoesNotContain(view.Nodes[0].Nodes.Cast<TreeNode>(), n => n.Text == site);
             Assert.DoesNotContain("127.0.3.21", manager.GetConfigurationRoomIps());
             Assert.DoesNotContain("127.0.3.22", manager.GetConfigurationRoomIps());
+        }
+
+        [Fact]
+        public void SiteAndRoomEditsChangeTreeAndConfiguration()
+        {
+            const string A = "SiteKeeperControls A", B = "SiteKeeperControls B", C = "SiteKeeperControls C";
+            Manager manager = Manager.Instance;
+            foreach (string name in new[] { A, B, C }) manager.RemoveSite(name);
+            if (string.IsNullOrWhiteSpace(manager.GetConfigurationRoot())) manager.AddSite("SiteKeeperControls root");
+            manager.AddSite(A);
+            manager.AddRoom(A, "127.0.3.25", "", "Room 5", "");
+            using (Form form = new Form())
+            {
+                SiteTree tree = new SiteTree { Dock = DockStyle.Fill };
+                form.Controls.Add(tree);
+                form.Show();
+                tree.LoadTree(manager.GetConfigurationRoot(), manager.GetConfigurationSites());
+                TreeView view = ControlsTests.Find<TreeView>(tree, "tvSiteTree");
+                Func<string, TreeNode> node = key => view.Nodes.Find(key, true).Concat(view.Nodes[0].Nodes.Cast<TreeNode>()).First(n => n.Name == key || n.Text == key);
+                Action<TreeNode, string, Action<Form>> menu = (selected, item, answer) =>
+                {
+                    view.SelectedNode = selected;
+                    MainFormTests.WithDialog(((ToolStripMenuItem)typeof(SiteTree).GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tree)).PerformClick, answer);
+                };
+                Action<Form, string> enter = (dialog, text) => { dialog.Controls.OfType<TextBox>().Single().Text = text; MainFormTests.Press(dialog, "OK"); };
+                Action<Form, string, string> room = (dialog, ip, name) =>
+                {
+                    ((AddRoomDialog)dialog).IP = ip;
+                    ((AddRoomDialog)dialog).RoomName = name;
+                    ((IButtonControl)dialog.AcceptButton).PerformClick();
+                };
+
+                menu(view.Nodes[0], "addSiteToolStripMenuItem", d => enter(d, B));
+                menu(node(B), "addRoomToolStripMenuItem", d => room(d, "127.0.3.23", "Room 3"));
+                menu(node("127.0.3.23"), "editRoomToolStripMenuItem", d => room(d, "127.0.3.24", "Room 4"));
+                menu(node(B), "renameToolStripMenuItem", d => enter(d, C));
+                // Drop Room 5 onto Room 4: it moves to C, stays ticked and is polled.
+                typeof(SiteTree).GetField("sourceNode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tree, node("127.0.3.25"));
+                Point target = view.PointToScreen(node("127.0.3.24").Bounds.Location + new Size(5, 5));
+                typeof(SiteTree).GetMethod("tvSiteTree_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { view, new DragEventArgs(null, 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move) });
+
+                Func<Manager, string> rooms = m => string.Join("|", m.GetConfigurationSites().Where(x => x.SiteName.StartsWith("SiteKeeperControls"))
+                    .Select(x => x.SiteName + ":" + string.Join(",", x.Rooms.Select(r => r.IP + " " + r.Name + " " + !r.isHidden))));
+                string expected = A + ":|" + C + ":127.0.3.24 Room 4 True,127.0.3.25 Room 5 True";
+                Assert.Equal(expected, rooms(manager));
+                Assert.Equal(expected, rooms(ModelSettings.NewManager((string)typeof(Manager).GetField("configPath", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager))));
+                Assert.Equal(expected, string.Join("|", view.Nodes[0].Nodes.Cast<TreeNode>().Where(x => x.Text.StartsWith("SiteKeeperControls"))
+                    .Select(x => x.Text + ":" + string.Join(",", x.Nodes.Cast<TreeNode>().Select(r => r.Name + " " + r.Text + " " + r.Checked)))));
+                Room moved = manager.GetRoomByIP("127.0.3.25");
+                for (int i = 0; i < 100 && moved.RoomStatus.Status == Status.Unknown; i++) Thread.Sleep(100);
+                Assert.Equal(Status.ERROR, moved.RoomStatus.Status);
+            }
+            manager.RemoveSite(A);
+            manager.RemoveSite(C);
         }
     }
 }

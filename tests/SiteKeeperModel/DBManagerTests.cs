@@ -32,12 +32,15 @@ namespace Tests.SiteKeeperModel
             Assert.Equal("Lab,Hall", query(f => f.EndTime = new DateTime(2020, 1, 20)));
             Assert.Equal("Hall", query(f => f.Severity = 1));
             Assert.Equal("Lab", query(f => f.Severity = 2));
-            // The IP set on a filter survives Copy, as LogFilterControl applies filters by copying.
+            // A filter survives Copy into a new filter and on into an existing one, as LogFilterControl
+            // applies filters by copying; each copy's type list is its own.
             Assert.Equal("Lab", query(f =>
             {
-                LogFilter pending = new LogFilter { Details = marker, EventType = DBManager.EventTypes };
+                LogFilter pending = new LogFilter { Details = marker, EventType = DBManager.EventTypes }, copy = null;
                 pending.SetIP(new List<string> { "127", "0", "3", "92" });
-                pending.Copy(ref f);
+                pending.Copy(ref copy);
+                pending.EventType.Clear();
+                copy.Copy(ref f);
             }));
             Assert.Equal("Hall", query(f => f.SetIP(new List<string> { "", "", "", "91" })));
             Assert.Equal("Lab", query(f => f.EventGroup = "sou"));
@@ -67,27 +70,6 @@ namespace Tests.SiteKeeperModel
                 }
             }
             Assert.Equal(MessageStatus.HAS_READ, db.GetMessageStatus("127.0.3.95"));
-        }
-
-        [Fact]
-        public void CopyCreatesTargetAndCopiesTheTypeList()
-        {
-            LogFilter source = new LogFilter { Severity = 2, EventGroup = "North", Details = "x", StartTime = new DateTime(2020, 1, 1), EndTime = new DateTime(2020, 2, 1) };
-            source.EventType.Add(DBManager.EVENT_CONNECTION_OK);
-            LogFilter target = null;
-            source.Copy(ref target);
-
-            Assert.NotNull(target);
-            Assert.Equal(new object[] { 2, "North", "x", new DateTime(2020, 1, 1), new DateTime(2020, 2, 1) },
-                new object[] { target.Severity, target.EventGroup, target.Details, target.StartTime, target.EndTime });
-            Assert.NotSame(source.EventType, target.EventType);
-            target.EventType.Clear();
-            Assert.Equal(new[] { DBManager.EVENT_CONNECTION_OK }, source.EventType);
-
-            LogFilter existing = target;
-            source.Copy(ref target);
-            Assert.Same(existing, target);
-            Assert.Equal(new[] { DBManager.EVENT_CONNECTION_OK }, target.EventType);
         }
     }
 }

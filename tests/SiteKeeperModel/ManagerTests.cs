@@ -5,6 +5,7 @@ using Telvilor.SiteKeeper;
 using Telvilor.SiteKeeper.Management;
 using Telvilor.SiteKeeper.RoomManagement;
 using Telvilor.SiteKeeper.RoomManagement.Exceptions;
+using Telvilor.SiteKeeper.Settings;
 using Xunit;
 
 namespace Tests.SiteKeeperModel
@@ -39,6 +40,10 @@ namespace Tests.SiteKeeperModel
             Assert.True(manager.GetRoomByIP("127.0.3.51").isHidden);
             Assert.Equal(new[] { "127.0.3.50", "127.0.3.51" }, manager.GetConfigurationRoomIps());
             Assert.True(changes > 0);
+            // SMTP settings are saved, but change no room.
+            changes = 0;
+            manager.SetSMTPSettings(new SMTPSettings { Server = "smtp.test" });
+            Assert.Equal(0, changes);
 
             Manager loaded = ModelSettings.NewManager(path);
             Assert.Equal(manager.GetConfigurationRoot(), loaded.GetConfigurationRoot());
@@ -47,6 +52,7 @@ namespace Tests.SiteKeeperModel
             Assert.Equal(new[] { "Hall", "first floor", "secret" }, new[] { hall.Name, hall.Description, hall.LoginPassword });
             Assert.False(hall.isHidden);
             Assert.True(loaded.GetRoomByIP("127.0.3.51").isHidden);
+            Assert.Equal("smtp.test", loaded.GetSMTPSettings().Server);
 
             manager.RemoveSite("East");
             Assert.Equal(new[] { "127.0.3.50" }, ModelSettings.NewManager(path).GetConfigurationRoomIps());

@@ -139,7 +139,7 @@ namespace Tests.SiteKeeperProgram
 
         // Runs action and answers the modal dialog it opens (the timer ticks inside the dialog's
         // loop); a dialog still open a tick later is closed, so a wrong answer cannot hang.
-        static void WithDialog(Action action, Action<Form> answer)
+        internal static void WithDialog(Action action, Action<Form> answer)
         {
             using (Timer timer = new Timer { Interval = 200 })
             {
@@ -157,7 +157,7 @@ namespace Tests.SiteKeeperProgram
             }
         }
 
-        static void Press(Form dialog, string text)
+        internal static void Press(Form dialog, string text)
         {
             dialog.Controls.OfType<Button>().First(b => b.Text == text).PerformClick();
         }
