@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -90,6 +92,14 @@ namespace Tests.SiteKeeperProgram
                 });
                 Assert.Equal("pw35", DBManager.Instance.GetDevicePassword("127.0.3.35"));
 
+                // Web opens the room's page (under Mono through xdg-open, which hands it to $BROWSER).
+                string opened = Path.GetTempFileName();
+                File.WriteAllText(opened + ".sh", "echo \"$1\" > " + opened);
+                Environment.SetEnvironmentVariable("BROWSER", "sh " + opened + ".sh %s");
+                Click(form, "127.0.3.35", "_WebAccessClick");
+                for (int i = 0; i < 100 && new FileInfo(opened).Length == 0; i++) System.Threading.Thread.Sleep(100);
+                Assert.Equal("http://127.0.3.35", File.ReadAllText(opened).Trim());
+
                 Click(form, "127.0.3.36", "_MessageClick");
                 Assert.Equal(1, Field<TabControl>(form, "tabControl").SelectedIndex);
                 DataGridView log = Field<DataGridView>(form, "dgvLog");
@@ -104,6 +114,71 @@ namespace Tests.SiteKeeperProgram
                 Assert.Null(manager.GetRoomByIP("127.0.3.36"));
                 Assert.Equal(new[] { "127.0.3.35" }, Shown(form));
                 Assert.Empty(Field<TreeView>(Field<SiteTree>(form, "siteTree"), "tvSiteTree").Nodes.Find("127.0.3.36", true));
+            }
+        }
+
+        [Fact]
+        public void DefaultSizeShowsDeleteAndApplyFilter()
+        {
+            Add("127.0.3.37", "Golf", Status.OK, "SV-551");
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                DataGridView grid = Field<DataGridView>(form, "dgvRooms");
+                grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), grid.ClientRectangle);
+                ActionCell cell = ActionCellOf(form, "127.0.3.37");
+                RectangleF delete = Field<RectangleF>(cell, "rectDeleteButtonFull");
+                Assert.True(delete.Width > 0 && delete.Right <= grid.GetCellDisplayRectangle(cell.ColumnIndex, cell.RowIndex, true).Right);
+                Field<TabControl>(form, "tabControl").SelectedIndex = 1;
+                TabPage page = Field<TabPage>(form, "tpLog");
+                Control apply = Field<LogFilterControl>(form, "logFilterControl").Controls.Find("btnApplyFilter", false).Single();
+                Assert.True(page.RectangleToScreen(page.ClientRectangle).Contains(apply.RectangleToScreen(apply.ClientRectangle)));
+            }
+        }
+
+        [Fact]
+        public void MessageLinkHoverEndsOnTheNextLinkAndOffTheLinks()
+        {
+            Add("127.0.3.38", "Hotel", Status.OK, "SV-551");
+            DBManager.Instance.AddLog(DateTime.Now, DBManager.EVENT_CONNECTION_OK, SITE, DBManager.SEVERITY_NORMAL, "Hotel", "127.0.3.38", "");
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                DataGridView grid = Field<DataGridView>(form, "dgvRooms");
+                grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), grid.ClientRectangle);
+                ActionCell cell = ActionCellOf(form, "127.0.3.38");
+                Rectangle bounds = Field<Rectangle>(cell, "rectCellBounds");
+                // Moves the mouse onto the link (or off all links) and tells whether Msg is highlighted.
+                Func<string, bool> hover = link =>
+                {
+                    PointF at = link == null ? bounds.Location : Field<RectangleF>(cell, link).Location + new SizeF(2, 2);
+                    typeof(ActionCell).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cell, new object[]
+                        { new DataGridViewCellMouseEventArgs(cell.ColumnIndex, cell.RowIndex, (int)at.X - bounds.X, (int)at.Y - bounds.Y, new MouseEventArgs(MouseButtons.None, 0, 0, 0, 0)) });
+                    return Field<bool>(cell, "messageSelected");
+                };
+                Assert.True(hover("rectMessageFull"));
+                Assert.False(hover("rectWebAccessFull"));
+                Assert.True(hover("rectMessageFull"));
+                Assert.False(hover(null));
+            }
+        }
+
+        [Fact]
+        public void MinimisingHidesToTheTrayAndItsShowBringsTheWindowBack()
+        {
+            using (MainForm form = new MainForm())
+            {
+                NotifyIcon icon = Field<NotifyIcon>(Field<object>(form, "trayIcon"), "trayIcon");
+                // Xvfb has no window manager to minimise a shown window: minimise it before it is
+                // shown and raise Resize as minimising does.
+                form.WindowState = FormWindowState.Minimized;
+                typeof(Control).GetMethod("OnResize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
+                Assert.False(form.Visible);
+                Assert.True(icon.Visible);
+                icon.ContextMenu.MenuItems[0].PerformClick();
+                Assert.True(form.Visible);
+                Assert.Equal(FormWindowState.Normal, form.WindowState);
+                Assert.False(icon.Visible);
             }
         }
 
