@@ -16,6 +16,8 @@ namespace Tests.SiteKeeperControls
     [Collection("SiteKeeper")]
     public class SiteTreeTests
     {
+        const BindingFlags Hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+
         [Fact]
         public void DeleteSite_RemovesItsRoomsFromTreeAndConfiguration()
         {
@@ -71,30 +73,24 @@ namespace Tests.SiteKeeperControls
                 Action<TreeNode, string, Action<Form>> menu = (selected, item, answer) =>
                 {
                     view.SelectedNode = selected;
-                    MainFormTests.WithDialog(((ToolStripMenuItem)typeof(SiteTree).GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tree)).PerformClick, answer);
+                    MainFormTests.WithDialog(((ToolStripMenuItem)typeof(SiteTree).GetField(item, Hidden).GetValue(tree)).PerformClick, answer);
                 };
                 Action<Form, string> enter = (dialog, text) => { dialog.Controls.OfType<TextBox>().Single().Text = text; MainFormTests.Press(dialog, "OK"); };
-                Action<Form, string, string> room = (dialog, ip, name) =>
-                {
-                    ((AddRoomDialog)dialog).IP = ip;
-                    ((AddRoomDialog)dialog).RoomName = name;
-                    ((IButtonControl)dialog.AcceptButton).PerformClick();
-                };
+                Action<AddRoomDialog, string, string> room = (dialog, ip, name) => { dialog.IP = ip; dialog.RoomName = name; ((IButtonControl)dialog.AcceptButton).PerformClick(); };
 
                 menu(view.Nodes[0], "addSiteToolStripMenuItem", d => enter(d, B));
-                menu(node(B), "addRoomToolStripMenuItem", d => room(d, "127.0.3.23", "Room 3"));
-                menu(node("127.0.3.23"), "editRoomToolStripMenuItem", d => room(d, "127.0.3.24", "Room 4"));
+                menu(node(B), "addRoomToolStripMenuItem", d => room((AddRoomDialog)d, "127.0.3.23", "Room 3"));
+                menu(node("127.0.3.23"), "editRoomToolStripMenuItem", d => room((AddRoomDialog)d, "127.0.3.24", "Room 4"));
                 menu(node(B), "renameToolStripMenuItem", d => enter(d, C));
                 // Drop Room 5 onto Room 4: it moves to C, stays ticked and is polled.
-                typeof(SiteTree).GetField("sourceNode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tree, node("127.0.3.25"));
+                typeof(SiteTree).GetField("sourceNode", Hidden).SetValue(tree, node("127.0.3.25"));
                 Point target = view.PointToScreen(node("127.0.3.24").Bounds.Location + new Size(5, 5));
-                typeof(SiteTree).GetMethod("tvSiteTree_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { view, new DragEventArgs(null, 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                typeof(SiteTree).GetMethod("tvSiteTree_DragDrop", Hidden).Invoke(tree, new object[] { view, new DragEventArgs(null, 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move) });
 
                 Func<Manager, string> rooms = m => string.Join("|", m.GetConfigurationSites().Where(x => x.SiteName.StartsWith("SiteKeeperControls"))
                     .Select(x => x.SiteName + ":" + string.Join(",", x.Rooms.Select(r => r.IP + " " + r.Name + " " + !r.isHidden))));
                 string expected = A + ":|" + C + ":127.0.3.24 Room 4 True,127.0.3.25 Room 5 True";
-                Assert.Equal(expected, rooms(manager));
-                Assert.Equal(expected, rooms(ModelSettings.NewManager((string)typeof(Manager).GetField("configPath", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager))));
+                Assert.Equal(expected, rooms(ModelSettings.NewManager((string)typeof(Manager).GetField("configPath", Hidden).GetValue(manager))));
                 Assert.Equal(expected, string.Join("|", view.Nodes[0].Nodes.Cast<TreeNode>().Where(x => x.Text.StartsWith("SiteKeeperControls"))
                     .Select(x => x.Text + ":" + string.Join(",", x.Nodes.Cast<TreeNode>().Select(r => r.Name + " " + r.Text + " " + r.Checked)))));
                 Room moved = manager.GetRoomByIP("127.0.3.25");

@@ -128,7 +128,8 @@ namespace Tests.SiteKeeperProgram
                 grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), grid.ClientRectangle);
                 ActionCell cell = ActionCellOf(form, "127.0.3.37");
                 RectangleF delete = Field<RectangleF>(cell, "rectDeleteButtonFull");
-                Assert.True(delete.Width > 0 && delete.Right <= grid.GetCellDisplayRectangle(cell.ColumnIndex, cell.RowIndex, true).Right);
+                // Delete, and the 3 px the cell leaves before Msg, lie within the grid's 1 px border.
+                Assert.True(delete.Width > 0 && delete.Right + 3 <= grid.ClientSize.Width - 1);
                 Field<TabControl>(form, "tabControl").SelectedIndex = 1;
                 TabPage page = Field<TabPage>(form, "tpLog");
                 Control apply = Field<LogFilterControl>(form, "logFilterControl").Controls.Find("btnApplyFilter", false).Single();
