@@ -119,19 +119,7 @@ namespace Tests.TaskExecuter
             Assert.Contains("Hello from the saved config", shown);
         }
 
-        [Fact]
-        public void TimeUpdaterSendsTheTimeAndLogsTheReply()
-        {
-            string id = NewId();
-            TaskTimeUpdater.ConfigFile cf = new TaskTimeUpdater.ConfigFile("Site Control", TasksTypes.TASK_TYPE.TimeUpdater, id);
-            cf.IPList.Add(DeviceFixture.Ip);
-            Task.SaveConfigFile(id, cf);
-
-            string log = Execute(TasksTypes.TASK_TYPE.TimeUpdater, id, 60);
-
-            Assert.Matches(DeviceFixture.Ip + @"  ~01@TIME \w+, [\d.]+, [\d:]+ OK", log);
-        }
-
+        // TaskExecuter started as the Task Scheduler starts it runs the saved TimeUpdater task.
         [Fact]
         public void CommandLineStartRunsTheSavedTaskAndLogsTheReply()
         {
