@@ -123,10 +123,8 @@ namespace Tests.SiteKeeperProgram
             Add("127.0.3.37", "Golf", Status.OK, "SV-551");
             using (MainForm form = new MainForm())
             {
-                form.Show();
-                DataGridView grid = Field<DataGridView>(form, "dgvRooms");
-                grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), grid.ClientRectangle);
-                ActionCell cell = ActionCellOf(form, "127.0.3.37");
+                ActionCell cell = DrawnActionCellOf(form, "127.0.3.37");
+                DataGridView grid = cell.DataGridView;
                 RectangleF delete = Field<RectangleF>(cell, "rectDeleteButtonFull");
                 // Delete, and the 3 px the cell leaves before Msg, lie within the grid's 1 px border.
                 Assert.True(delete.Width > 0 && delete.Right + 3 <= grid.ClientSize.Width - 1);
@@ -144,10 +142,7 @@ namespace Tests.SiteKeeperProgram
             DBManager.Instance.AddLog(DateTime.Now, DBManager.EVENT_CONNECTION_OK, SITE, DBManager.SEVERITY_NORMAL, "Hotel", "127.0.3.38", "");
             using (MainForm form = new MainForm())
             {
-                form.Show();
-                DataGridView grid = Field<DataGridView>(form, "dgvRooms");
-                grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), grid.ClientRectangle);
-                ActionCell cell = ActionCellOf(form, "127.0.3.38");
+                ActionCell cell = DrawnActionCellOf(form, "127.0.3.38");
                 Rectangle bounds = Field<Rectangle>(cell, "rectCellBounds");
                 // Moves the mouse onto the link (or off all links) and tells whether Msg is highlighted.
                 Func<string, bool> hover = link =>
@@ -204,6 +199,15 @@ namespace Tests.SiteKeeperProgram
         {
             return (ActionCell)Field<DataGridView>(form, "dgvRooms").Rows.Cast<DataGridViewRow>()
                 .Single(row => (string)row.Cells[Constants.CLM_ROOM_IP].Value == ip).Cells[Constants.CLM_ROOM_ACTION];
+        }
+
+        // Shows the window and draws the room grid, so that the room's action cell lays out its links.
+        static ActionCell DrawnActionCellOf(MainForm form, string ip)
+        {
+            form.Show();
+            DataGridView grid = Field<DataGridView>(form, "dgvRooms");
+            grid.DrawToBitmap(new Bitmap(grid.Width, grid.Height), grid.ClientRectangle);
+            return ActionCellOf(form, ip);
         }
 
         // Raises a link's click from the room's action cell, as a mouse click on it does.
