@@ -142,9 +142,9 @@ namespace Telvilor.KNet.Connectivity
             {
                 throw socEx;
             }
-            catch
+            catch (Exception ex)
             {
-                throw new SocketException();
+                throw new KNetIPConnectionException("K-Net connection Receive error.", ex);
             }
 
             return returnedMessage;
