@@ -322,6 +322,29 @@ namespace Tests.SydaLiaLib
                 connection.Disconnect();
             }
         }
+
+        [Fact]
+        public void CycleSenderQueueMayChangeWhileTheTimerSends()
+        {
+            using (Peer peer = new Peer(r => null))
+            {
+                Connection connection = Open(new Protocol3000());
+                connection.CycleSender.addCommandToSendQueue("MODEL", true);
+                connection.CycleSender.setSendInterval(1);
+                connection.CycleSender.setEnable(true);
+                for (DateTime until = DateTime.Now.AddSeconds(1); DateTime.Now < until; )
+                {
+                    connection.CycleSender.addCommandToSendQueue("HANDSHAKE", true);
+                    connection.CycleSender.removeCommandFromSendQueue("HANDSHAKE");
+                }
+                Thread.Sleep(100);
+                lock (peer.Received) peer.Received.Clear();
+                Thread.Sleep(100);
+                connection.CycleSender.setEnable(false);
+                lock (peer.Received) Assert.Equal(new[] { "#MODEL?\r" }, peer.Received.Distinct());
+                connection.Disconnect();
+            }
+        }
     }
 
     public class SydaLiaParsingTests

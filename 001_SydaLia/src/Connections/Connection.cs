@@ -26,6 +26,7 @@ namespace SydaLia.Connections
             private Connection myConnect = null;
             private System.Timers.Timer timer = null;
             private Queue<Command> cmdCycleQ = new Queue<Command>();
+            private readonly object cmdCycleQLock = new object(); // the timer takes commands on a pool thread
             private bool singleCycle = false;
 
             private class Command
@@ -98,45 +99,53 @@ namespace SydaLia.Connections
 
             public void addCommandToSendQueue(string command, string[] parameterList, bool isGet)
             {
-                cmdCycleQ.Enqueue(new Command(command, parameterList, isGet));
+                lock (cmdCycleQLock)
+                    cmdCycleQ.Enqueue(new Command(command, parameterList, isGet));
             }
 
             public void removeCommandFromSendQueue(string command)
             {
-                if (cmdCycleQ.Count == 0) return;
-                bool orgIsEnabled = timer.Enabled;
-                Queue<Command> newQ = new Queue<Command>();
-                for (int i = 0; i < cmdCycleQ.Count; i++)
+                lock (cmdCycleQLock)
                 {
-                    if (cmdCycleQ.ElementAt(i).NAME != command)
+                    if (cmdCycleQ.Count == 0) return;
+                    bool orgIsEnabled = timer.Enabled;
+                    Queue<Command> newQ = new Queue<Command>();
+                    for (int i = 0; i < cmdCycleQ.Count; i++)
                     {
-                        newQ.Enqueue(cmdCycleQ.ElementAt(i));
+                        if (cmdCycleQ.ElementAt(i).NAME != command)
+                        {
+                            newQ.Enqueue(cmdCycleQ.ElementAt(i));
+                        }
                     }
+                    setEnable(false);
+                    cmdCycleQ = newQ;
+                    setEnable(orgIsEnabled);
                 }
-                setEnable(false);
-                cmdCycleQ = newQ;
-                setEnable(orgIsEnabled);
             }
 
             public void clearSendQueue()
             {
-                cmdCycleQ.Clear();
+                lock (cmdCycleQLock)
+                    cmdCycleQ.Clear();
             }
 
             private void OnTimedEvent(object source, ElapsedEventArgs e)
             {
-                if (cmdCycleQ.Count == 0)
+                lock (cmdCycleQLock)
                 {
-                    // Stop timer
-                    timer.Enabled = false;
-                }
-                else
-                {
-                    Command cmd = cmdCycleQ.Dequeue();
-                    if(!singleCycle)cmdCycleQ.Enqueue(cmd);
+                    if (cmdCycleQ.Count == 0)
+                    {
+                        // Stop timer
+                        timer.Enabled = false;
+                    }
+                    else
+                    {
+                        Command cmd = cmdCycleQ.Dequeue();
+                        if(!singleCycle)cmdCycleQ.Enqueue(cmd);
 
-                    if(cmd!=null)
-                        myConnect.SendCommand(cmd.NAME, cmd.ParameterList, cmd.IsGet);
+                        if(cmd!=null)
+                            myConnect.SendCommand(cmd.NAME, cmd.ParameterList, cmd.IsGet);
+                    }
                 }
             }
         }
