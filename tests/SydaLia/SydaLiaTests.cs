@@ -387,6 +387,15 @@ namespace Tests.SydaLiaLib
         }
 
         [Fact]
+        public void LumensNativeKeepsABufferItCannotCut()
+        {
+            // The prompt of the last reply comes before the start of the next one: nothing is cut, so nothing is dropped.
+            byte[] data = Encoding.ASCII.GetBytes("0 1\r\n>Z 0 0\r\n");
+            new PLumensNative().parseData(ref data);
+            Assert.Equal("0 1\r\n>Z 0 0\r\n", Encoding.ASCII.GetString(data));
+        }
+
+        [Fact]
         public void DeviceFileSavedAndLoadedKeepsItsCommands()
         {
             XmlDeviceInfoFile file = null, back = null;

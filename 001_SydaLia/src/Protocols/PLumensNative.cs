@@ -205,11 +205,11 @@ namespace SydaLia.Protocols
                 if (endChar < 0 || startChar < 0)
                     return;
 
+                packet = packet.Substring(startChar, endChar - startChar);
                 byte[] discardDataArray = new byte[data.Length - endChar];
                 Array.Copy(data, endChar, discardDataArray, 0, data.Length - endChar);
 
                 data = discardDataArray;
-                packet = packet.Substring(startChar, endChar - startChar);
 
                 string[] miltipleCommands = Regex.Split(packet, "\r\n>");
                 if (miltipleCommands.Length > 0)
