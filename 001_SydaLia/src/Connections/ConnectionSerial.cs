@@ -134,9 +134,10 @@ namespace SydaLia.Connections
 
         public void swithToP3k(string port)
         {
+            SerialPort p = null;
             try
             {
-                SerialPort p = new SerialPort(port, 9600);
+                p = new SerialPort(port, 9600);
                 p.Open();
 
                 byte[] data = new byte[] { 0x38, 0x80, 0x83, 0x81 };
@@ -146,7 +147,8 @@ namespace SydaLia.Connections
             }
             catch
             {
-                
+                if (p != null)
+                    p.Close();
             }
             
         }
@@ -308,7 +310,7 @@ namespace SydaLia.Connections
                         
                         while (!tmpData.Contains(dataEndByte))
                         {
-                            byte[] tmpBuff = ReadBytes(serialPort.BytesToRead);
+                            byte[] tmpBuff = ReadBytes(Math.Max(1, serialPort.BytesToRead)); // waits up to the read timeout for the next byte
                             Array.Resize(ref tmpData, tmpData.Length + tmpBuff.Length);
                             Array.Copy(tmpBuff, 0, tmpData, tmpData.Length - tmpBuff.Length, tmpBuff.Length);
                         }
@@ -974,6 +976,7 @@ namespace SydaLia.Connections
                     }
                     catch (Exception ex)
                     {
+                        protocol.data_type = Protocol.DATA_TYPE.READ_LINE;
                         Console.WriteLine(ex.Message);
                     }
                 }
@@ -1048,10 +1051,15 @@ namespace SydaLia.Connections
         {
             isReadingBytes = true;
             byte[] buffer = new byte[len];
-            serialPort.ReadTimeout = 3000;
-            serialPort.Read(buffer, 0, len);
-
-            isReadingBytes = false;
+            try
+            {
+                serialPort.ReadTimeout = 3000;
+                serialPort.Read(buffer, 0, len);
+            }
+            finally
+            {
+                isReadingBytes = false;
+            }
 
             return buffer;
         }
@@ -1067,10 +1075,15 @@ namespace SydaLia.Connections
                 System.Threading.Thread.Sleep(100);
             }
 
-            serialPort.ReadTimeout = 2000;
-            serialPort.Read(buffer, 0, len);
-
-            isReadingBytes = false;
+            try
+            {
+                serialPort.ReadTimeout = 2000;
+                serialPort.Read(buffer, 0, len);
+            }
+            finally
+            {
+                isReadingBytes = false;
+            }
 
             return buffer;
         }
@@ -1179,9 +1192,9 @@ namespace SydaLia.Connections
 
         public void ChangeBaudRate(int newBaudRate)
         {
-            serialParams.baud = newBaudRate;
             if (serialParams != null)
             {
+                serialParams.baud = newBaudRate;
                 serialPort.Close();
 
                 try
