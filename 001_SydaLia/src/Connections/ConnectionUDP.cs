@@ -153,6 +153,8 @@ namespace SydaLia.Connections
             }
             catch (Exception e)
             {
+                if (udpSock != null)
+                    udpSock.Close();
                 //If bind fail with the localport try again with random port
                 if (IsForceLocalPort && ForcedLocalPortValue > 0)
                 {
@@ -332,6 +334,7 @@ namespace SydaLia.Connections
                 Console.WriteLine(e.ToString());
             }
 
+            protocol.data_type = Protocol.DATA_TYPE.READ_LINE;
             fillAnswer = false;
 
             return _answer;
