@@ -70,7 +70,7 @@ namespace SydaLia.Protocols
         {
             string og = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return og + "\r";
 
             else
@@ -90,7 +90,7 @@ namespace SydaLia.Protocols
         {
             string og = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return og + "\r";
 
             else
@@ -125,7 +125,7 @@ namespace SydaLia.Protocols
             int start = Utils.checkEquals(response, expectedResponse, 0);
             int substringStart = start + expectedResponse.Length;
 
-            if (start > 0 && substringStart < response.Length)
+            if (start >= 0 && substringStart < response.Length)
             {
                 int substringLength = response.IndexOf("\r") - substringStart;
 

@@ -35,6 +35,7 @@ namespace SydaLia.Protocols
             try
             {
                 Array.Copy(data, packetsQueue[indexToInsert], data.Length);
+                Array.Clear(packetsQueue[indexToInsert], data.Length, packetisze - data.Length);
                 indexToInsert++;
                 numPacketsReceived++;
                 if (numPacketsReceived >= 2147482647)

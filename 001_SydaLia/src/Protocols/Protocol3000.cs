@@ -56,7 +56,7 @@ namespace SydaLia.Protocols
             for (int i = 0; i < commandName.Length; i++)
             {
                 string parames = "";
-                if (parameterList[i] != null)
+                if (parameterList[i] != null && parameterList[i].Length > 0)
                 {
                     for (int j = 0; j < parameterList[i].Length; j++)
                     {
@@ -88,7 +88,7 @@ namespace SydaLia.Protocols
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest)
         {
             string cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return "#" + cmd + "\r";
             else
             {
@@ -106,7 +106,7 @@ namespace SydaLia.Protocols
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest, int kid)
         {
             string cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return "#" + kid + "@" + cmd + "\r";
             else
             {
@@ -411,7 +411,7 @@ namespace SydaLia.Protocols
                     if (ackString.Contains("@"))
                     {
                         int atSymbPos = ackString.StartsWith("@") ? 0 : 1;
-                        string possibleforHex = ackString.Split(new char[] { '@' })[atSymbPos].Trim();
+                        string possibleforHex = ackString.Split(new char[] { '@' }, StringSplitOptions.RemoveEmptyEntries)[atSymbPos].Trim();
                         ackString = possibleforHex;
                     }
                     //the real hack but so far works (:

@@ -67,7 +67,7 @@ namespace SydaLia.Protocols
             int start = Utils.checkEquals(response, expectedResponse, 0);
             int substringStart = start + expectedResponse.Length;
 
-            if (start > 0 && substringStart < response.Length)
+            if (start >= 0 && substringStart < response.Length)
             {
                 int substringLength = response.IndexOf("\r") - substringStart;
 

@@ -90,11 +90,12 @@ namespace SydaLia.Protocols
                 {
                     parameters = parameters + parameterList[i][j] + ",";
                 }
-                parameters = parameters.Substring(0, parameters.Length - 1);
+                if (parameters.Length > 0)
+                    parameters = " " + parameters.Substring(0, parameters.Length - 1);
 
                 command += xmlParser.GetCommand(commandName[i], isGet, true);
 
-                command = command + " " + parameters;
+                command = command + parameters;
                 if (i < commandName.Length - 1)
                     command += " | ";
             }
@@ -115,7 +116,7 @@ namespace SydaLia.Protocols
         {
             string og = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return "#" + og + "\r";
 
             else
@@ -136,7 +137,7 @@ namespace SydaLia.Protocols
         {
             string og = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return "#" + kid + "@" + og + "\r";
 
             else
@@ -173,7 +174,7 @@ namespace SydaLia.Protocols
             int start = Utils.checkEquals(response, expectedResponse, 0);
             int substringStart = start + expectedResponse.Length;
 
-            if (start > 0 && substringStart < response.Length)
+            if (start >= 0 && substringStart < response.Length)
             {
                 int substringLength = response.IndexOf("\r") - substringStart;
 
@@ -288,7 +289,7 @@ namespace SydaLia.Protocols
 
                 bool specialMassage = false;
                 string myMessageType = GetXmlParser().FindCommandByResponse(commandName, ref specialMassage);
-                if (string.IsNullOrEmpty(myMessageType))
+                if (string.IsNullOrEmpty(myMessageType) && parameters.Length > 1)
                     myMessageType = GetXmlParser().FindCommandByResponse(commandName + " " + parameters[0] + "," + parameters[1], ref specialMassage);
                 if (dataReceived != null)
                 {

@@ -58,7 +58,7 @@ namespace SydaLia.Protocols
         {
             string og = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return "#" + og + "\r";
 
             else
@@ -78,7 +78,7 @@ namespace SydaLia.Protocols
         {
             string og = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return "#" + kid + "@" + og + "\r";
 
             else
@@ -115,7 +115,7 @@ namespace SydaLia.Protocols
             int start = Utils.checkEquals(response, expectedResponse, 0);
             int substringStart = start + expectedResponse.Length;
 
-            if (start > 0 && substringStart < response.Length)
+            if (start >= 0 && substringStart < response.Length)
             {
                 int substringLength = response.IndexOf("\r") - substringStart;
 
