@@ -322,6 +322,29 @@ namespace Tests.SydaLiaLib
                 connection.Disconnect();
             }
         }
+
+        [Fact]
+        public void CycleSenderQueueMayChangeWhileTheTimerSends()
+        {
+            using (Peer peer = new Peer(r => null))
+            {
+                Connection connection = Open(new Protocol3000());
+                connection.CycleSender.addCommandToSendQueue("MODEL", true);
+                connection.CycleSender.setSendInterval(1);
+                connection.CycleSender.setEnable(true);
+                for (DateTime until = DateTime.Now.AddSeconds(1); DateTime.Now < until; )
+                {
+                    connection.CycleSender.addCommandToSendQueue("HANDSHAKE", true);
+                    connection.CycleSender.removeCommandFromSendQueue("HANDSHAKE");
+                }
+                Thread.Sleep(100);
+                lock (peer.Received) peer.Received.Clear();
+                Thread.Sleep(100);
+                connection.CycleSender.setEnable(false);
+                lock (peer.Received) Assert.Equal(new[] { "#MODEL?\r" }, peer.Received.Distinct());
+                connection.Disconnect();
+            }
+        }
     }
 
     public class SydaLiaParsingTests
@@ -361,6 +384,15 @@ namespace Tests.SydaLiaLib
             Assert.True(mv5.handShakeReceived);
             Assert.Equal(new byte[] { 1, 2, 3, 0 }, queued.Take(4));
             Assert.Equal(new[] { "2000 3", "MODEL VS-1 2", "HANDSHAKE", "raw30" }, got);
+        }
+
+        [Fact]
+        public void LumensNativeKeepsABufferItCannotCut()
+        {
+            // The prompt of the last reply comes before the start of the next one: nothing is cut, so nothing is dropped.
+            byte[] data = Encoding.ASCII.GetBytes("0 1\r\n>Z 0 0\r\n");
+            new PLumensNative().parseData(ref data);
+            Assert.Equal("0 1\r\n>Z 0 0\r\n", Encoding.ASCII.GetString(data));
         }
 
         [Fact]

@@ -70,7 +70,7 @@ namespace SydaLia.Protocols
         {
             string og = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return og + "\r";
 
             else
@@ -90,7 +90,7 @@ namespace SydaLia.Protocols
         {
             string og = xmlParser.GetCommand(commandName, isGet, isRequest);
 
-            if (parameterList == null)
+            if (parameterList == null || parameterList.Length == 0)
                 return og + "\r";
 
             else
@@ -125,7 +125,7 @@ namespace SydaLia.Protocols
             int start = Utils.checkEquals(response, expectedResponse, 0);
             int substringStart = start + expectedResponse.Length;
 
-            if (start > 0 && substringStart < response.Length)
+            if (start >= 0 && substringStart < response.Length)
             {
                 int substringLength = response.IndexOf("\r") - substringStart;
 
@@ -205,11 +205,11 @@ namespace SydaLia.Protocols
                 if (endChar < 0 || startChar < 0)
                     return;
 
+                packet = packet.Substring(startChar, endChar - startChar);
                 byte[] discardDataArray = new byte[data.Length - endChar];
                 Array.Copy(data, endChar, discardDataArray, 0, data.Length - endChar);
 
                 data = discardDataArray;
-                packet = packet.Substring(startChar, endChar - startChar);
 
                 string[] miltipleCommands = Regex.Split(packet, "\r\n>");
                 if (miltipleCommands.Length > 0)
