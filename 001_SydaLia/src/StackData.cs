@@ -85,6 +85,7 @@ namespace SydaLia
             {
 
                 if (lasts > bufferLen) lasts = bufferLen; ;
+                if (lasts > index || lasts < 1) return "";
                 return data[index - lasts];
             }
             else return "";
@@ -98,7 +99,7 @@ namespace SydaLia
         {
             string buf = "";
 
-            int a = 0;
+            int a = -1;
             int b = 0;
 
             for (int i = index - 1; i > index - bufferLen && i >= 0; i--)
@@ -119,7 +120,7 @@ namespace SydaLia
                 }
             }
 
-            if (b == 0 || a == 0) return "";
+            if (b == 0 || a < 0) return "";
 
 
             for (int i = a + 1; i < b; i++)

@@ -64,7 +64,7 @@ namespace SydaLia
         public static byte[] GetBytes(string str)
         {
             byte[] bytes = new byte[str.ToCharArray().Length];
-            Array.Copy(str.ToCharArray(), 0, bytes, 0, bytes.Length);
+            for (int i = 0; i < bytes.Length; i++) bytes[i] = (byte)str[i];
             return bytes;
         }
 

@@ -202,6 +202,27 @@ namespace Tests.SydaLiaLib
             }
         }
 
+        // A connection whose Send returns only after the device's reply has come in.
+        class SlowSendConnection : ConnectionUDP
+        {
+            public override void Send(string data) { base.Send(data); Thread.Sleep(300); }
+        }
+
+        [Fact]
+        public void GedidReplyThatArrivesBeforeTheSendReturnsIsKept()
+        {
+            using (new Peer(r => r == "#GEDID 1\r" ? new[] { "~01@GEDID 1,8 OK\r\n00 FF FF FF FF FF FF 00 \r\n~01@GEDID 1 OK\r\n" } : null))
+            {
+                ConnectionUDP connection = new SlowSendConnection { AutoAssignLocalPort = true, LocalIPAddress = IPAddress.Parse("127.0.1.10") };
+                connection.addConnectionParams(new ConnectionParamsUDP { ipAddress = DeviceAt.Address, port = DeviceAt.Port });
+                connection.protocol = new Protocol3000();
+                connection.Connect();
+                Assert.StartsWith("~01@GEDID 1,8 OK", SynchSendWaitForXLine.GetInstance().SendMsg(connection, new GedidKMsg()));
+                Thread.Sleep(200); // settle after the GEDID reply before the next send
+                connection.Disconnect();
+            }
+        }
+
         [Fact]
         public void NonAsciiReplyIsPassedOnAndTheReceiveBufferCleared()
         {
@@ -373,6 +394,66 @@ namespace Tests.SydaLiaLib
             Assert.Equal("OK", XmlDeviceInfoFile.LoadXml(path, ref back));
             Assert.Equal(new[] { "HANDSHAKE", "MODEL", "VOLUME" }, back.Protocol3001.Commands.Select(c => c.Name));
             Assert.Equal(100, back.getCommand("VOLUME", 0).ReplyParameters[0].Format.Max);
+        }
+
+        [Fact]
+        public void ProtocolsLoadTheirOwnCommandFilesAndGetBytesKeepsOneBytePerChar()
+        {
+            Assert.Equal("P3000", new Protocol3000().GetXmlParser().ProtocolName);
+            Assert.Equal("P3K", new Protocol3000(true).GetXmlParser().ProtocolName);
+            Assert.Equal(new byte[] { 0x23, 0x41, 0xE9 }, Utils.GetBytes("#A\u00e9"));
+        }
+
+        [Fact]
+        public void P3001ParserReadsQueriesLinesWithoutParametersAndSeveralLines()
+        {
+            XmlDeviceInfoFile file = null;
+            XmlDeviceInfoFile.LoadXml("test.xml", ref file);
+            CommandParser parser = new CommandParser(file);
+
+            Assert.Equal("MODEL", parser.parseData("#MODEL?").Name);
+            XmlDeviceInfoFile.P3001.Command last = parser.parseData("~01@MODEL VS-1\r\n~02@VOLUME 40 OK\r\n");
+            Assert.Equal(new[] { "VOLUME", "40" }, new[] { last.Name, last.ReplyParameters[0].Content });
+            Assert.Equal(2, last.KNetID);
+        }
+
+        [Fact]
+        public void P3001ParserMatchesConstantsLongerFormsAndRepeatsWithoutChangingTheFile()
+        {
+            Func<string, int, XmlDeviceInfoFile.P3001.Command.Parameter> param = (type, repeat) => new XmlDeviceInfoFile.P3001.Command.Parameter("p", 0, false, repeat) { Format = { FormatType = type, Max = 100, ConstValue = "IN" } };
+            XmlDeviceInfoFile file = new XmlDeviceInfoFile();
+            file.Protocol3001.Commands.Add(new XmlDeviceInfoFile.P3001.Command("ROUTE", "Route", "Video", "SET", 0) { ReplyParameters = { param("CONST", 1) } });
+            file.Protocol3001.Commands.Add(new XmlDeviceInfoFile.P3001.Command("VID", "Video", "Video", "SET", 0) { ReplyParameters = { param("INT", 1) } });
+            file.Protocol3001.Commands.Add(new XmlDeviceInfoFile.P3001.Command("VID", "Video", "Video", "SET", 1) { ReplyParameters = { param("INT", 1), param("INT", 1) } });
+            file.Protocol3001.Commands.Add(new XmlDeviceInfoFile.P3001.Command("LEVELS", "Levels", "Audio", "GET", 0) { ReplyParameters = { param("INT", 0) } });
+            file.Protocol3001.Commands.Add(new XmlDeviceInfoFile.P3001.Command("MUTE", "Mute", "Audio", "SET", 0) { SendParameters = { param("INT", 1) } });
+            CommandParser parser = new CommandParser(file);
+
+            Assert.Equal("ROUTE", parser.parseData("~01@ROUTE IN OK").Name);
+            Assert.Equal(1, parser.parseData("~01@VID 1,2 OK").ID);
+            Assert.Equal(new[] { "1", "2", "3" }, parser.parseData("~01@LEVELS 1,2,3").ReplyParameters.Select(p => p.Content));
+            Assert.Equal("1", parser.parseData("#MUTE 1").SendParameters[0].Content);
+            Assert.All(file.Protocol3001.Commands.SelectMany(c => c.ReplyParameters.Concat(c.SendParameters)), p => Assert.Null(p.Content));
+        }
+
+        [Fact]
+        public void ComposerBuildsACommandWithoutParameterValues()
+        {
+            XmlDeviceInfoFile file = null;
+            XmlDeviceInfoFile.LoadXml("test.xml", ref file);
+            CommandComposer composer = new CommandComposer(file);
+            composer.beginNewCommand("HANDSHAKE");
+            Assert.Equal("#HANDSHAKE", composer.getCommand().TrimEnd());
+        }
+
+        [Fact]
+        public void GedidResponsesShowATimeoutAsText()
+        {
+            GedidResponseKMsg response = new GedidResponseKMsg();
+            response.ParseResponseMsg("Timeout");
+            GedidResponseKMsg2 response2 = new GedidResponseKMsg2();
+            response2.ParseResponseMsg("Timeout");
+            Assert.Equal(new[] { "Timeout", "Timeout" }, new[] { response.ToString(), response2.ToString() });
         }
 
         [Fact]

@@ -20,8 +20,10 @@ namespace SydaLia.Devices
             try
             {
                 string query = "Select * From Win32_PnPEntity";
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(query);
-                foreach (ManagementObject item in searcher.Get())
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(query))
+                using (ManagementObjectCollection items = searcher.Get())
+                foreach (ManagementObject item in items)
+                using (item)
                 {
                     SerialDevice ser = new SerialDevice();
                     //each property of the device is here

@@ -23,6 +23,10 @@ namespace SydaLia.KMessage
             {
                 return ErrorCode;
             }
+            else if (Edid == null)
+            {
+                return MsgResponse;
+            }
             else
             {
                 StringBuilder sString = new StringBuilder();

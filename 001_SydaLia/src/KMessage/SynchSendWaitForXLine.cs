@@ -32,11 +32,11 @@ namespace SydaLia.KMessage
 
                 Console.WriteLine("SEND: " + sendMessage.TrimEnd('\r'));
                 kMsgReceiverSenderHelper.strbuilder = new StringBuilder();
+                kMsgReceiverSenderHelper._mrEvnt.Reset();
 
                 connection.Send(sendMessage);
                 int count = 0;
 
-                kMsgReceiverSenderHelper._mrEvnt.Reset();
                 if (!kMsgReceiverSenderHelper._mrEvnt.WaitOne(RECEPTION_TIMEOUT))
                 {
                     Console.WriteLine("NO RESPONSE!!!");

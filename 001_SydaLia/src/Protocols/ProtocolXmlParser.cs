@@ -26,10 +26,10 @@ namespace SydaLia.Protocols
                 switch (fileName)
                 {
                     case SydaLia.Protocols.ProtocolName.P3000:
-                        reader = new StringReader (SydaLia.Properties.Resources.P3K);
+                        reader = new StringReader (SydaLia.Properties.Resources.P3000);
                         break;
                     case SydaLia.Protocols.ProtocolName.P3K:
-                        reader = new StringReader (SydaLia.Properties.Resources.P3000);
+                        reader = new StringReader (SydaLia.Properties.Resources.P3K);
                         break;
                     case SydaLia.Protocols.ProtocolName.PLumens:
                         reader = new StringReader (SydaLia.Properties.Resources.PLumen);

@@ -60,7 +60,7 @@ namespace SydaLia.XmlDevice
 
                 
                 }
-            strParams = strParams.Substring(0, strParams.Length - 1);
+            if (strParams.Length > 0) strParams = strParams.Substring(0, strParams.Length - 1);
 
             string strKnetID = p3001Cmd.KNetID != null ? p3001Cmd.KNetID.ToString() + "@" : "";
             

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using System.Text.RegularExpressions;
 
@@ -24,8 +25,8 @@ namespace SydaLia.XmlDevice
             if (buferData.Length > 1)
             {
                 foreach (string item in buferData)
-                    parseData(item);
-                return null;
+                    retCommand = parseData(item) ?? retCommand;
+                return retCommand;
             }
 
             Console.WriteLine("P3K[" + data + "]");
@@ -33,7 +34,7 @@ namespace SydaLia.XmlDevice
             {
                 int kNetID = 1;
                 string commandName= "";
-                Match m = Regex.Match(data, @"^([#~])((\d\d)@)?\s?([\w\-]+).*");
+                Match m = Regex.Match(data, @"^([#~])((\d\d)@)?\s?([\w\-]+\??).*");
                 if (!m.Success) return null;
                 if (m.Groups[3].Success) kNetID = int.Parse(m.Groups[3].Value);
                 commandName = m.Groups[4].Value;
@@ -50,7 +51,7 @@ namespace SydaLia.XmlDevice
                 string params4Command = data;
                 if (firstSpace > 0)
                     params4Command = data.Substring(firstSpace);
-                string[] dataparamsarray = params4Command.Split(',');
+                string[] dataparamsarray = firstSpace > 0 ? params4Command.Split(',') : new string[0];
                 for (int i = 0; i < dataparamsarray.Length; i++) dataparamsarray[i] = dataparamsarray[i].Trim();
                 try
                 {
@@ -89,7 +90,7 @@ namespace SydaLia.XmlDevice
 
         private XmlDeviceInfoFile.P3001.Command parseCommand(string commandName, string[] data, int kNetID, XmlDeviceInfoFile.P3001.Command.CommandType cmdType)
         {
-            int intconsult = data[0].IndexOf("?");
+            int intconsult = commandName.IndexOf("?");
 
             if (intconsult >= 0) 
                 commandName = commandName.Substring(0, commandName.Length-1);
@@ -118,10 +119,14 @@ namespace SydaLia.XmlDevice
                         {
 
                             Command = new XmlDeviceInfoFile.P3001.Command(xmlDeviceInfoFile.Protocol3001.Commands[i2]);
+                            List<XmlDeviceInfoFile.P3001.Command.Parameter> parameters = new List<XmlDeviceInfoFile.P3001.Command.Parameter>();
                             for (int k = 0; k < data.Length; k++)
                             {
-                                Command.ReplyParameters[k].Content = data[k];
+                                XmlDeviceInfoFile.P3001.Command.Parameter parameter = Command.getParameters(cmdType)[Math.Min(k, Command.getParameters(cmdType).Count - 1)];
+                                parameters.Add(new XmlDeviceInfoFile.P3001.Command.Parameter(parameter.Name, parameter.Order, parameter.Optional, parameter.RepeatCounter, data[k]) { Format = parameter.Format });
                             }
+                            if (cmdType == XmlDeviceInfoFile.P3001.Command.CommandType.Send) Command.SendParameters = parameters;
+                            else Command.ReplyParameters = parameters;
 
                             return Command;
                         }
@@ -156,6 +161,7 @@ namespace SydaLia.XmlDevice
                 {
                     if (data.Length - j < 2) return false;
                 }
+                if (j >= command.getParameters(cmdType).Count) return false;
 
 
 
@@ -193,7 +199,7 @@ namespace SydaLia.XmlDevice
                 }
                 else if (command.getParameters(cmdType)[j].Format.FormatType == "CONST")
                 {
-                    if (command.getParameters(cmdType)[j].Content != command.getParameters(cmdType)[j].Format.ConstValue) return false;
+                    if (data[i] != command.getParameters(cmdType)[j].Format.ConstValue) return false;
                 }
                 else throw new Exception("Undefined FormatType.");
 
