@@ -444,9 +444,12 @@ namespace Tests.SydaLiaLib
             CommandParser parser = new CommandParser(file);
 
             Assert.Equal("MODEL", parser.parseData("#MODEL?").Name);
-            XmlDeviceInfoFile.P3001.Command last = parser.parseData("~01@MODEL VS-1\r\n~02@VOLUME 40 OK\r\n");
-            Assert.Equal(new[] { "VOLUME", "40" }, new[] { last.Name, last.ReplyParameters[0].Content });
-            Assert.Equal(2, last.KNetID);
+            Protocol3001 p3001 = new Protocol3001();
+            List<XmlDeviceInfoFile.P3001.Command> received = new List<XmlDeviceInfoFile.P3001.Command>();
+            p3001.dataReceived += received.Add;
+            p3001.parseData("~01@MODEL VS-1\r\n~02@VOLUME 40 OK\r\n");
+            Assert.Equal(new[] { "MODEL", "VOLUME", "40" }, new[] { received[0].Name, received[1].Name, received[1].ReplyParameters[0].Content });
+            Assert.Equal(2, received[1].KNetID);
         }
 
         [Fact]

@@ -82,6 +82,14 @@ namespace SydaLia.Protocols
 
         public override void parseData(string data)
         {
+            string[] lines = data.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            if (lines.Length > 1)
+            {
+                foreach (string line in lines)
+                    parseData(line);
+                return;
+            }
+
             XmlDevice.XmlDeviceInfoFile.P3001.Command cmd =
                 CmdParser.parseData(data);
 
