@@ -82,16 +82,31 @@ namespace Tests.SiteKeeperControls
                 menu(node(B), "addRoomToolStripMenuItem", d => room((AddRoomDialog)d, "127.0.3.23", "Room 3"));
                 menu(node("127.0.3.23"), "editRoomToolStripMenuItem", d => room((AddRoomDialog)d, "127.0.3.24", "Room 4"));
                 menu(node(B), "renameToolStripMenuItem", d => enter(d, C));
+                Action<string, TreeNode> drop = (source, onto) =>
+                {
+                    typeof(SiteTree).GetField("sourceNode", Hidden).SetValue(tree, node(source));
+                    Point target = view.PointToScreen(onto.Bounds.Location + new Size(5, 5));
+                    typeof(SiteTree).GetMethod("tvSiteTree_DragDrop", Hidden).Invoke(tree, new object[] { view, new DragEventArgs(null, 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                };
                 // Drop Room 5 onto Room 4: it moves to C, stays ticked and is polled.
-                typeof(SiteTree).GetField("sourceNode", Hidden).SetValue(tree, node("127.0.3.25"));
-                Point target = view.PointToScreen(node("127.0.3.24").Bounds.Location + new Size(5, 5));
-                typeof(SiteTree).GetMethod("tvSiteTree_DragDrop", Hidden).Invoke(tree, new object[] { view, new DragEventArgs(null, 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                drop("127.0.3.25", node("127.0.3.24"));
+                // Room 4 dropped onto A goes into A, onto the root stays; site C dragged onto A keeps its rooms.
+                drop("127.0.3.24", node(A));
+                drop("127.0.3.24", view.Nodes[0]);
+                drop(C, node(A));
+                // An edit that fails at the database leaves the room as it was.
+                string connection = ModelSettings.ConnectionString;
+                ModelSettings.ConnectionString = "Data Source=/nonexistent/sitekeeper.s3db";
+                try
+                {
+                    menu(node("127.0.3.24"), "editRoomToolStripMenuItem", d => { if (d is AddRoomDialog) room((AddRoomDialog)d, "127.0.3.26", "Room 6"); else MainFormTests.Press(d, "OK"); });
+                }
+                finally { ModelSettings.ConnectionString = connection; }
 
                 Func<Manager, string> rooms = m => string.Join("|", m.GetConfigurationSites().Where(x => x.SiteName.StartsWith("SiteKeeperControls"))
                     .Select(x => x.SiteName + ":" + string.Join(",", x.Rooms.Select(r => r.IP + " " + r.Name + " " + !r.isHidden))));
-                string expected = A + ":|" + C + ":127.0.3.24 Room 4 True,127.0.3.25 Room 5 True";
-                Assert.Equal(expected, rooms(ModelSettings.NewManager((string)typeof(Manager).GetField("configPath", Hidden).GetValue(manager))));
-                Assert.Equal(expected, string.Join("|", view.Nodes[0].Nodes.Cast<TreeNode>().Where(x => x.Text.StartsWith("SiteKeeperControls"))
+                Assert.Equal(A + ":127.0.3.24 Room 4 True|" + C + ":127.0.3.25 Room 5 True", rooms(ModelSettings.NewManager((string)typeof(Manager).GetField("configPath", Hidden).GetValue(manager))));
+                Assert.Equal(C + ":127.0.3.25 Room 5 True|" + A + ":127.0.3.24 Room 4 True", string.Join("|", view.Nodes[0].Nodes.Cast<TreeNode>().Where(x => x.Text.StartsWith("SiteKeeperControls"))
                     .Select(x => x.Text + ":" + string.Join(",", x.Nodes.Cast<TreeNode>().Select(r => r.Name + " " + r.Text + " " + r.Checked)))));
                 Room moved = manager.GetRoomByIP("127.0.3.25");
                 for (int i = 0; i < 100 && moved.RoomStatus.Status == Status.Unknown; i++) Thread.Sleep(100);

@@ -30,6 +30,7 @@ namespace Tests.SiteKeeperModel
         public static string ConnectionString
         {
             get { return (string)settings["DBConnectionString"]; }
+            set { settings["DBConnectionString"] = value; }
         }
 
         public static string TempFile(string extension)

@@ -391,7 +391,11 @@ namespace Telvilor.SiteKeeper.Controls
                             KMain.ErrorDialog.ShowDialog(ex.Message, true);
                             return;
                         }
-                        catch (DBManagerException) { }
+                        catch (DBManagerException ex)
+                        {
+                            KMain.ErrorDialog.ShowDialog(ex.Message, true);
+                            return;
+                        }
 
                         if (!addRoomDialog.RangeMode)
                             Manager.Instance.PollRoom(addRoomDialog.IP, false);
@@ -479,8 +483,9 @@ namespace Telvilor.SiteKeeper.Controls
                             {
                                 if (IsValidRoomIP(currentRoomIp, addRoomDialog.IP))
                                 {
+                                    string password = DBManager.Instance.GetDevicePassword(addRoomDialog.IP);
                                     Manager.Instance.RemoveRoom(currentRoomIp);
-                                    Room newRoom = Manager.Instance.AddRoom(parentSite, addRoomDialog.IP, addRoomDialog.Comment, addRoomDialog.RoomName, DBManager.Instance.GetDevicePassword(addRoomDialog.IP));
+                                    Room newRoom = Manager.Instance.AddRoom(parentSite, addRoomDialog.IP, addRoomDialog.Comment, addRoomDialog.RoomName, password);
                                     node.Text = newRoom.Name;
                                     node.Name = newRoom.IP;
                                 }
@@ -490,14 +495,21 @@ namespace Telvilor.SiteKeeper.Controls
                                 KMain.ErrorDialog.ShowDialog(ex.Message, true);
                                 return;
                             }
-                            catch (DBManagerException) { }
+                            catch (DBManagerException ex)
+                            {
+                                KMain.ErrorDialog.ShowDialog(ex.Message, true);
+                                return;
+                            }
 
                             Manager.Instance.PollRoom(addRoomDialog.IP, false);
                         }
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                KMain.ErrorDialog.ShowDialog(ex.Message, true);
+            }
         }
 
         private void deleteRoomToolStripMenuItem_Click(object sender, EventArgs e)
@@ -560,16 +572,21 @@ namespace Telvilor.SiteKeeper.Controls
         {
             Point target = tvSiteTree.PointToClient(new Point(e.X, e.Y));
             TreeNode targetNode = tvSiteTree.GetNodeAt(target);
-            if (targetNode != null && sourceNode != null)
+            // A site dropped on a room goes beside the room's site
+            if (targetNode != null && sourceNode != null && sourceNode.Name == "Site" && targetNode.Name != "Site" && targetNode.Name != "Root") targetNode = targetNode.Parent;
+            // The root is neither moved nor a place to drop at
+            if (targetNode != null && sourceNode != null && targetNode.Parent != null && sourceNode.Parent != null)
             {
                 // Save the Data we will need, because after they call Remove, they wont exist any more
                 Room sourceRoom = Manager.Instance.GetRoomByIP(sourceNode.Name);
-                TreeNode cloneNode = new TreeNode(sourceNode.Text, sourceNode.ImageIndex, sourceNode.SelectedImageIndex);
+                TreeNode cloneNode = (TreeNode)sourceNode.Clone();
                 cloneNode.Name = sourceNode.Name;
                 cloneNode.Checked = sourceNode.Checked;
+                // A room dropped on a site goes last into that site
+                if (sourceRoom != null && targetNode.Name == "Site") targetNode.Nodes.Add(cloneNode);
                 // Move, scenario 1 - moving a node under an existing node in the tree
                 // insert at same level				
-                if (sourceNode.Index > targetNode.Index) targetNode.Parent.Nodes.Insert(targetNode.Index, cloneNode);
+                else if (sourceNode.Index > targetNode.Index) targetNode.Parent.Nodes.Insert(targetNode.Index, cloneNode);
                 else targetNode.Parent.Nodes.Insert(targetNode.Index + 1, cloneNode);
                 sourceNode.Remove();
                 tvSiteTree.Invalidate();
@@ -580,7 +597,7 @@ namespace Telvilor.SiteKeeper.Controls
                     // Remove the Room from the Site that it currently Resides:
                     Manager.Instance.RemoveRoom(sourceRoom.IP);
                     // Add the Room to his new Site:
-                    Manager.Instance.AddRoom(targetNode.Parent.Text, sourceRoom.IP, sourceRoom.Description, sourceRoom.Name, sourceRoom.LoginPassword);
+                    Manager.Instance.AddRoom(cloneNode.Parent.Text, sourceRoom.IP, sourceRoom.Description, sourceRoom.Name, sourceRoom.LoginPassword);
                     Manager.Instance.PollRoom(sourceRoom.IP, false);
                 }
             }
