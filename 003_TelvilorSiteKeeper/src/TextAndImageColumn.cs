@@ -95,11 +95,11 @@ namespace Telvilor.SiteKeeper
                     this.imageValue = value;
                     // Worked example: a 16x16 image gives imageSize 16x16, so the padding set
                     // below is 16 + 6 = 22 pixels. The cell draws the image at x + 3, which leaves
-                    // a 3-pixel gap before the text.
-                    this.imageSize = value.Size;
+                    // a 3-pixel gap before the text. Clearing the image clears the padding.
+                    this.imageSize = value == null ? Size.Empty : value.Size;
 
                     // Access style padding with the DefaultCellStyle to position image in cells.
-                    this.DefaultCellStyle.Padding = new Padding(this.imageSize.Width + 6, 0, 0, 0);
+                    this.DefaultCellStyle.Padding = new Padding(value == null ? 0 : this.imageSize.Width + 6, 0, 0, 0);
                 }
             }
         }

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Telvilor.SiteKeeper;
 using Telvilor.SiteKeeper.Controls;
 using Telvilor.SiteKeeper.RoomManagement;
 using Telvilor.SiteKeeper.Settings;
@@ -106,6 +108,24 @@ namespace Tests.SiteKeeperControls
                 Find<CheckBox>(control, "cbxError").Checked = true;
                 Assert.Contains(Status.ERROR, control.GetFilter().Statuses);
                 Assert.Equal(2, changes);
+            }
+        }
+
+        [Fact]
+        public void GridColumns_RowsKeepTheMessageLinkAndTheImageCanBeCleared()
+        {
+            using (DataGridView grid = new DataGridView())
+            {
+                ActionColumn actions = new ActionColumn();
+                ((ActionCell)actions.CellTemplate).EnableMessageLink = true;
+                TextAndImageColumn status = new TextAndImageColumn { Image = new Bitmap(16, 16) };
+                grid.Columns.AddRange(actions, status);
+                grid.Rows.Add();
+                Assert.True(((ActionCell)grid.Rows[0].Cells[0]).EnableMessageLink);
+
+                status.Image = null;
+                Assert.Null(((TextAndImageCell)grid.Rows[0].Cells[1]).Image);
+                Assert.Equal(0, status.DefaultCellStyle.Padding.Left);
             }
         }
 
