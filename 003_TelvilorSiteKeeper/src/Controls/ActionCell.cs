@@ -543,7 +543,7 @@ namespace Telvilor.SiteKeeper.Controls
                 if (webAccessSelected)
                 {
                     graphics.DrawRectangle(Pens.Black, rectWebAccessFull.X - 1, rectWebAccessFull.Y - 1, rectWebAccessFull.Width + 1, rectWebAccessFull.Height + 1); 
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(220, 220, 220)), rectWebAccessFull.X, rectWebAccessFull.Y,
+                    graphics.FillRectangle(Brushes.Gainsboro, rectWebAccessFull.X, rectWebAccessFull.Y,
                         rectWebAccessFull.Width, rectWebAccessFull.Height);
                     if (webAccessPressed)
                         graphics.DrawString(WEB_ACCESS, font, Brushes.Gray, rectWebAccessText.X + 1, rectWebAccessText.Y + 1);
@@ -584,7 +584,7 @@ namespace Telvilor.SiteKeeper.Controls
                 if (messageSelected)
                 {
                     graphics.DrawRectangle(Pens.Black, rectMessageFull.X - 1, rectMessageFull.Y - 1, rectMessageFull.Width + 1, rectMessageFull.Height + 1);
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(220, 220, 220)), rectMessageFull.X, rectMessageFull.Y,
+                    graphics.FillRectangle(Brushes.Gainsboro, rectMessageFull.X, rectMessageFull.Y,
                         rectMessageFull.Width, rectMessageFull.Height);
                     if (messagePressed)
                         graphics.DrawString(MESSAGE, font, Brushes.Gray, rectMessageText.X + 1, rectMessageText.Y + 1);
@@ -628,7 +628,7 @@ namespace Telvilor.SiteKeeper.Controls
                 if (onSelected)
                 {
                     graphics.DrawRectangle(Pens.Black, rectOnButtonFull.X, rectOnButtonFull.Y - 1, rectOnButtonFull.Width, rectOnButtonFull.Height + 1);
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(220, 220, 220)), rectOnButtonFull.X + 1, rectOnButtonFull.Y,
+                    graphics.FillRectangle(Brushes.Gainsboro, rectOnButtonFull.X + 1, rectOnButtonFull.Y,
                         rectOnButtonFull.Width - 1, rectOnButtonFull.Height);
                     if (onPressed)
                         graphics.DrawString(ON, font, Brushes.Gray, rectOnButtonText.X + 1, rectOnButtonText.Y + 1);
@@ -669,7 +669,7 @@ namespace Telvilor.SiteKeeper.Controls
                 if (offSelected)
                 {
                     graphics.DrawRectangle(Pens.Black, rectOffButtonFull.X, rectOffButtonFull.Y - 1, rectOffButtonFull.Width, rectOffButtonFull.Height + 1);
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(220, 220, 220)), rectOffButtonFull.X + 1, rectOffButtonFull.Y, rectOffButtonFull.Width - 1, rectOffButtonFull.Height);
+                    graphics.FillRectangle(Brushes.Gainsboro, rectOffButtonFull.X + 1, rectOffButtonFull.Y, rectOffButtonFull.Width - 1, rectOffButtonFull.Height);
                     if (offPressed)
                         graphics.DrawString(OFF, font, Brushes.Gray, rectOffButtonText.X + 1, rectOffButtonText.Y + 1);
                 }
@@ -710,7 +710,7 @@ namespace Telvilor.SiteKeeper.Controls
                 if (passwordSelected)
                 {
                     graphics.DrawRectangle(Pens.Black, rectPasswordFull.X, rectPasswordFull.Y - 1, rectPasswordFull.Width, rectPasswordFull.Height + 1);
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(220, 220, 220)), rectPasswordFull.X + 1, rectPasswordFull.Y, rectPasswordFull.Width - 2, rectPasswordFull.Height);
+                    graphics.FillRectangle(Brushes.Gainsboro, rectPasswordFull.X + 1, rectPasswordFull.Y, rectPasswordFull.Width - 2, rectPasswordFull.Height);
                     if (passwordPressed)
                         graphics.DrawString(PASSWORD, font, Brushes.Gray, rectPasswordButtonText.X + 1, rectPasswordButtonText.Y + 1);
                 }
@@ -750,7 +750,7 @@ namespace Telvilor.SiteKeeper.Controls
                 if (refreshSelected)
                 {
                     graphics.DrawRectangle(Pens.Black, rectRefreshFull.X - 1, rectRefreshFull.Y - 1, rectRefreshFull.Width + 1, rectRefreshFull.Height + 1);
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(220, 220, 220)), rectRefreshFull.X, rectRefreshFull.Y, rectRefreshFull.Width - 1, rectRefreshFull.Height);
+                    graphics.FillRectangle(Brushes.Gainsboro, rectRefreshFull.X, rectRefreshFull.Y, rectRefreshFull.Width - 1, rectRefreshFull.Height);
                     if (refreshPressed)
                         graphics.DrawString(REFRESH, font, Brushes.Gray, rectRefreshButtonText.X + 1, rectRefreshButtonText.Y + 1);
                 }
@@ -790,7 +790,7 @@ namespace Telvilor.SiteKeeper.Controls
                 if (deleteSelected)
                 {
                     graphics.DrawRectangle(Pens.Black, rectDeleteButtonFull.X - 1, rectDeleteButtonFull.Y - 1, rectDeleteButtonFull.Width + 1, rectDeleteButtonFull.Height + 1);
-                    graphics.FillRectangle(new SolidBrush(Color.FromArgb(220, 220, 220)), rectDeleteButtonFull.X, rectDeleteButtonFull.Y, rectDeleteButtonFull.Width - 1, rectDeleteButtonFull.Height);
+                    graphics.FillRectangle(Brushes.Gainsboro, rectDeleteButtonFull.X, rectDeleteButtonFull.Y, rectDeleteButtonFull.Width - 1, rectDeleteButtonFull.Height);
                     if (deletePressed)
                         graphics.DrawString(DELETE, font, Brushes.Gray, rectDeleteButtonText.X + 1, rectDeleteButtonText.Y + 1);
                 }

@@ -104,11 +104,12 @@ namespace Telvilor.SiteKeeper.Controls
         #region IDisposable Members
 
         /// <summary>
-        /// Releases the NotifyIcon, which removes it from the tray.
+        /// Releases the NotifyIcon, which removes it from the tray, and its context menu.
         /// </summary>
         public void Dispose()
         {
             trayIcon.Dispose();
+            trayMenu.Dispose();
         }
 
         #endregion

@@ -59,9 +59,11 @@ namespace Telvilor.SiteKeeper.Controls
             rect.Size = size;
             // Dark blue text on unselected cells, white on selected ones.
             if ((cellState & DataGridViewElementStates.Selected) != DataGridViewElementStates.Selected)
-                graphics.DrawString(EDIT_LINK, font, new SolidBrush(Color.FromArgb(0, 51, 104)), rect);
+                using (Brush brush = new SolidBrush(Color.FromArgb(0, 51, 104)))
+                    graphics.DrawString(EDIT_LINK, font, brush, rect);
             else
                 graphics.DrawString(EDIT_LINK, font, Brushes.White, rect);
+            font.Dispose();
             rectCellBounds = cellBounds;
             graphics.EndContainer(container);
         }
