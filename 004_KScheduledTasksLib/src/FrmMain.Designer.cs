@@ -13,6 +13,8 @@ namespace KScheduledTasksLib
             {
                 components.Dispose();
             }
+            if (disposing && trayIcon != null)
+                trayIcon.Dispose();
             base.Dispose(disposing);
         }
 

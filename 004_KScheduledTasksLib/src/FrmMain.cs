@@ -26,7 +26,8 @@ namespace KScheduledTasksLib
                 timer1.Stop();
                 trayIcon.Hide();
             }
-            trayIcon.SetTextAsIcon(progress.ToString(), new Font(FontFamily.GenericSansSerif, 7), Color.Azure, Color.DarkRed);
+            using (Font font = new Font(FontFamily.GenericSansSerif, 7))
+                trayIcon.SetTextAsIcon(progress.ToString(), font, Color.Azure, Color.DarkRed);
         }
 
         private void FrmMain_Load(object sender, EventArgs e)
@@ -50,8 +51,10 @@ namespace KScheduledTasksLib
 
         private void runAnimationDemo()
         {
+            progress = 0;
             trayIcon = new Telvilor.SiteKeeper.Controls.SystemTrayIcon(Icon, "Telvilor Site Control - Scheduled firmware update in progress");
-            trayIcon.SetTextAsIcon(progress.ToString(), new Font(FontFamily.GenericSansSerif, 7), Color.Azure, Color.DarkRed);
+            using (Font font = new Font(FontFamily.GenericSansSerif, 7))
+                trayIcon.SetTextAsIcon(progress.ToString(), font, Color.Azure, Color.DarkRed);
             trayIcon.Show();
             timer1.Start();            
         }

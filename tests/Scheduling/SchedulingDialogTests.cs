@@ -60,6 +60,38 @@ namespace Tests.Scheduling
         }
 
         [Fact]
+        public void LoadingAWeeklyTriggerShowsItsOwnDays()
+        {
+            using (KSchedulingDialog dialog = new KSchedulingDialog("Site Control", TasksTypes.TASK_TYPE.MessageBox))
+            {
+                WeeklyTrigger loaded = new WeeklyTrigger { DaysOfWeek = DaysOfTheWeek.Monday | DaysOfTheWeek.Wednesday, StartBoundary = DateTime.Today.AddDays(1) };
+                typeof(KSchedulingDialog).GetField("currentTrigger", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, loaded);
+                typeof(KSchedulingDialog).GetMethod("loadTriggerSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, null);
+
+                Assert.Equal(DaysOfTheWeek.Monday | DaysOfTheWeek.Wednesday, loaded.DaysOfWeek);
+                Assert.Equal(new[] { false, true, false, true }, new[] { "Sunday", "Monday", "Tuesday", "Wednesday" }.Select(day => Find<CheckBox>(dialog, "chkBoxRepeatOn" + day).Checked));
+            }
+        }
+
+        // Setting the picker to the value it already shows raises no change, and must not swallow the user's next one.
+        [Fact]
+        public void PickerSetToItsOwnValueStillReportsTheNextChange()
+        {
+            using (CombinedDateTimePicker picker = new CombinedDateTimePicker())
+            {
+                int changes = 0;
+                picker.ValueChanged += (s, e) => changes++;
+                DateTime when = new DateTime(2030, 5, 6, 7, 8, 9);
+                picker.setDateTime(when);
+                picker.setDateTime(when);
+                Assert.Equal(0, changes);
+
+                Find<DateTimePicker>(picker, "dtEndsOnDate").Value = when.AddDays(1);
+                Assert.Equal(1, changes);
+            }
+        }
+
+        [Fact]
         public void CheckedFlagValueChecksTheItemsOfItsBitsAndReadsTheirOr()
         {
             using (DropDownCheckList list = new DropDownCheckList())

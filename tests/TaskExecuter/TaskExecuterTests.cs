@@ -179,31 +179,38 @@ namespace Tests.TaskExecuter
             Assert.Equal(firmware, File.ReadAllBytes(Path.Combine(device.Folder, "SV_551_MASTER_V1.0.kfw")));
         }
 
+        // The second file's ip and room name are empty (a template not yet filled): they are filled in too.
         [Fact]
         public void ConfigurationUpdaterRewritesIpAndRoomAndUploadsTheZip()
         {
             string id = NewId();
-            string file = Path.Combine(device.Folder, "source", "SV-551-Configuration-Test.kpt");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            using (ZipFile zip = new ZipFile())
-            {
-                zip.Password = "123";
-                zip.AddEntry("ethernetConfig.js", "var ip = \"192.168.0.100\";\nvar roomName = \"Old Room\";\n", new UTF8Encoding(false));
-                zip.Save(file);
-            }
             TaskConfigurationUpdater.ConfigFile cf = new TaskConfigurationUpdater.ConfigFile("Site Control", TasksTypes.TASK_TYPE.ConfigurationUpdater, id);
             cf.IPList.Add(DeviceFixture.Ip);
             cf.RoomList.Add("Room A");
-            cf.FileList.Add(file);
+            foreach (string name in new[] { "Test", "Empty" })
+            {
+                string file = Path.Combine(device.Folder, "source", "SV-551-Configuration-" + name + ".kpt");
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                using (ZipFile zip = new ZipFile())
+                {
+                    zip.Password = "123";
+                    zip.AddEntry("ethernetConfig.js", name == "Test" ? "var ip = \"192.168.0.100\";\nvar roomName = \"Old Room\";\n" : "var ip = \"\";\nvar roomName = \"\";\n", new UTF8Encoding(false));
+                    zip.Save(file);
+                }
+                cf.FileList.Add(file);
+            }
             Task.SaveConfigFile(id, cf);
 
-            string log = Execute(TasksTypes.TASK_TYPE.ConfigurationUpdater, id, 120);
+            string log = Execute(TasksTypes.TASK_TYPE.ConfigurationUpdater, id, 180);
 
-            Assert.Contains("Upload Finished", log);
-            MemoryStream entry = new MemoryStream();
-            using (ZipFile received = ZipFile.Read(Path.Combine(device.Folder, "SV-551-Configuration-Test.kpt")))
-                received["ethernetConfig.js"].ExtractWithPassword(entry, "123");
-            Assert.Equal("var ip = \"" + DeviceFixture.Ip + "\";\nvar roomName = \"Room A\";\n", Encoding.ASCII.GetString(entry.ToArray()));
+            Assert.Equal(2, Regex.Matches(log, "Upload Finished").Count);
+            foreach (string name in new[] { "Test", "Empty" })
+            {
+                MemoryStream entry = new MemoryStream();
+                using (ZipFile received = ZipFile.Read(Path.Combine(device.Folder, "SV-551-Configuration-" + name + ".kpt")))
+                    received["ethernetConfig.js"].ExtractWithPassword(entry, "123");
+                Assert.Equal("var ip = \"" + DeviceFixture.Ip + "\";\nvar roomName = \"Room A\";\n", Encoding.ASCII.GetString(entry.ToArray()));
+            }
         }
 
         [Fact]
@@ -224,6 +231,40 @@ namespace Tests.TaskExecuter
             TaskFirmwareUpdater.ConfigFile kept = loaded;
             Assert.False(Task.LoadConfigFile(id, ref kept));
             Assert.Same(loaded, kept);
+        }
+
+        // The mutex is held elsewhere and the task's wait for it ends without it (here interrupted): the task leaves
+        // without releasing the mutex it never got, so nothing is thrown out of Execute.
+        [Fact]
+        public void ATaskThatDidNotGetTheMutexLeavesQuietly()
+        {
+            ManualResetEvent held = new ManualResetEvent(false), done = new ManualResetEvent(false);
+            Thread holder = new Thread(() =>
+            {
+                using (Mutex mutex = new Mutex(false, "TelvilorSiteCTRLTaskExecuter"))
+                {
+                    mutex.WaitOne();
+                    held.Set();
+                    done.WaitOne();
+                    mutex.ReleaseMutex();
+                }
+            });
+            holder.Start();
+            held.WaitOne();
+            try
+            {
+                foreach (TasksTypes.TASK_TYPE type in new[] { TasksTypes.TASK_TYPE.TimeUpdater, TasksTypes.TASK_TYPE.FirmwareUpdater, TasksTypes.TASK_TYPE.ConfigurationUpdater })
+                {
+                    string id = NewId();
+                    Task.SaveConfigFile(id, new TaskTimeUpdater.ConfigFile("Site Control", type, id));
+                    Execute(type, id, 30, t => { Thread.CurrentThread.Interrupt(); t.Execute(); });
+                }
+            }
+            finally
+            {
+                done.Set();
+                holder.Join();
+            }
         }
 
         [Fact]

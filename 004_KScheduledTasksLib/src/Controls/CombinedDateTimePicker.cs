@@ -65,7 +65,7 @@ namespace KScheduledTasksLib.Controls
             }
         }
 
-        private bool endsVisible = false;
+        private bool endsVisible = true;
 
         private bool eventHandled = false;
 

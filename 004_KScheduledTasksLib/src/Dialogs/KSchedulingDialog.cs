@@ -376,7 +376,7 @@ namespace KScheduledTasksLib.Dialogs
                 rbnWeekly.Checked = true;
                 selectIntervalPanel(INTERVAL_PANEL.WEEKLY);
                 DaysOfTheWeek dow = getSelectedDaysOfWeek();
-                if (dow != (DaysOfTheWeek)0)
+                if (((WeeklyTrigger)currentTrigger).DaysOfWeek == (DaysOfTheWeek)0)
                     ((WeeklyTrigger)currentTrigger).DaysOfWeek = dow;
                 chkBoxRepeatOnSunday.Checked = ((((WeeklyTrigger)currentTrigger).DaysOfWeek & DaysOfTheWeek.Sunday) != 0);
                 chkBoxRepeatOnMonday.Checked = ((((WeeklyTrigger)currentTrigger).DaysOfWeek & DaysOfTheWeek.Monday) != 0);
@@ -421,7 +421,7 @@ namespace KScheduledTasksLib.Dialogs
             }
             else
             {
-                combDtTmEndsDaily.IsEndsChecked = false;
+                combDtTmEnds.IsEndsChecked = false;
 
             }
 
@@ -436,7 +436,7 @@ namespace KScheduledTasksLib.Dialogs
 
         private void chkBoxRepeatOnWeeklyDay_CheckedChanged(object sender, EventArgs e)
         {
-            if (((CheckBox)sender).Checked == false)
+            if (((CheckBox)sender).Checked == false && updateTriggerEnabled)// not while a trigger's days are being loaded
             {
                 int count = 0;
                 foreach (CheckBox cb in panelWeeklyRepeatOn.Controls)

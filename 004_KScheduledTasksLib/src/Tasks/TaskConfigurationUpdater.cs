@@ -21,7 +21,7 @@ namespace KScheduledTasksLib.Tasks
 
         List<bool> succesList = new List<bool>();
         int currentIP = 0;
-        bool moveToNext = false;
+        volatile bool moveToNext = false;
         public TaskConfigurationUpdater(string ownerProgramName, string ID)
         {
             configFile = new ConfigFile(ownerProgramName, TasksTypes.TASK_TYPE.ConfigurationUpdater, ID);
@@ -112,8 +112,10 @@ namespace KScheduledTasksLib.Tasks
                         roomstr = roomstr.Substring(roomstr.IndexOf('"') + 1);
                         roomstr = roomstr.Substring(0, roomstr.IndexOf('"'));
 
-                        str = str.Replace(instr, ip);
-                        str = str.Replace(roomstr, roomname);
+                        int ipStart = str.IndexOf('"', str.IndexOf("ip")) + 1;
+                        str = str.Remove(ipStart, instr.Length).Insert(ipStart, ip);
+                        int roomStart = str.IndexOf('"', str.IndexOf("roomName")) + 1;
+                        str = str.Remove(roomStart, roomstr.Length).Insert(roomStart, roomname);
 
 
                         zip.UpdateEntry("ethernetConfig.js", str, new System.Text.UTF8Encoding(false));
@@ -134,11 +136,11 @@ namespace KScheduledTasksLib.Tasks
 
         public override void Execute()
         {
-
+            bool ownsMutex = false;
             try
             {
                 Task.InitMutex();
-                if (!MutexObj.WaitOne(TimeSpan.FromHours(5)))//failed in 5 hours - someone else is executing
+                if (!(ownsMutex = MutexObj.WaitOne(TimeSpan.FromHours(5))))//failed in 5 hours - someone else is executing
                 {
                     return;
                 }
@@ -190,6 +192,9 @@ namespace KScheduledTasksLib.Tasks
                                             {
                                                 
                                             }
+                                            kUploadBase.e_eventHasOcurred -= new KUploadBase.KUploadBase.eventHasOcurredHandler(kUploadBase_e_eventHasOcurred);
+                                            if (!moveToNext)// timed out: the upload's later events must not land on the next device
+                                                kUploadBase.CloseConnection(false, false);
                                             moveToNext = true;
                                             kUploadBase = null;
                                             Thread.Sleep(1500);
@@ -223,7 +228,8 @@ namespace KScheduledTasksLib.Tasks
             }
             finally
             {
-                MutexObj.ReleaseMutex();
+                if (ownsMutex)
+                    MutexObj.ReleaseMutex();
             }
         }
         public override TasksTypes.TASK_TYPE TaskType

@@ -16,7 +16,7 @@ namespace KScheduledTasksLib.Tasks
             List<List<Boolean>> succesList = new List<List<Boolean>>();
             int currentIP = 0;
             int currentKnetid = 0;
-            bool moveToNext =false;
+            volatile bool moveToNext =false;
             #region ctor
             public TaskFirmwareUpdater(string ownerProgramName, string ID)
                 : base()
@@ -96,11 +96,11 @@ namespace KScheduledTasksLib.Tasks
 
         public override void Execute()
             {
-                
+                bool ownsMutex = false;
                 try
                 {
                     Task.InitMutex();
-                    if (!Task.MutexObj.WaitOne(TimeSpan.FromHours(5)))
+                    if (!(ownsMutex = Task.MutexObj.WaitOne(TimeSpan.FromHours(5))))
                     {
                         return;
                     }
@@ -186,6 +186,9 @@ namespace KScheduledTasksLib.Tasks
                                                         {
 
                                                         }
+                                                        kUploadBase.e_eventHasOcurred -= new KUploadBase.KUploadBase.eventHasOcurredHandler(kUploadBase_e_eventHasOcurred);
+                                                        if (!moveToNext)// timed out: the upload's later events must not land on the next board
+                                                            kUploadBase.CloseConnection(false, false);
                                                         moveToNext = true;
                                                         kUploadBase = null;
 
@@ -240,7 +243,8 @@ namespace KScheduledTasksLib.Tasks
                 }
                 finally
                 {
-                    Task.MutexObj.ReleaseMutex();
+                    if (ownsMutex)
+                        Task.MutexObj.ReleaseMutex();
 
                 }
 

@@ -17,10 +17,11 @@ namespace KScheduledTasksLib.Tasks
         TaskTimeUpdater.ConfigFile configFile = new ConfigFile();
         public override void Execute()
         {
+            bool ownsMutex = false;
             try
             {
                 Task.InitMutex();
-                if (!Task.MutexObj.WaitOne(TimeSpan.FromHours(5)))
+                if (!(ownsMutex = Task.MutexObj.WaitOne(TimeSpan.FromHours(5))))
                 {
                     return;
                 }
@@ -68,7 +69,8 @@ namespace KScheduledTasksLib.Tasks
             }
             finally
             {
-                Task.MutexObj.ReleaseMutex();
+                if (ownsMutex)
+                    Task.MutexObj.ReleaseMutex();
             }
 
         }

@@ -59,6 +59,8 @@ namespace KScheduledTasksLib.Tasks
                 return TASK_TYPE.FirmwareUpdater;
             else if (cfgFile is TaskTimeUpdater.ConfigFile)
                 return TASK_TYPE.TimeUpdater;
+            else if (cfgFile is TaskMessageBox.ConfigFile)
+                return TASK_TYPE.MessageBox;
             else
                 return TASK_TYPE.UNKNOWN;
         }
