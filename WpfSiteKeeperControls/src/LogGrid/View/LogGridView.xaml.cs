@@ -133,9 +133,9 @@ namespace WpfSiteKeeperControls.LogGrid.View
             {
                 logVM.IsSelected = false;
             }
-            foreach (object logVM in e.AddedItems)
+            foreach (LogVM logVM in e.AddedItems)
             {
-                ((LogVM)logVM).IsSelected = true;
+                logVM.IsSelected = true;
             }
         }
     }
