@@ -71,7 +71,7 @@ namespace SydaLia.XmlDevice
                     retCommand.Name = "ERROR";
                     retCommand.SpecialCommandType = XmlDeviceInfoFile.P3001.Command.SpecialCommands.ERROR;
                     retCommand.ReplyParameters.Add(new XmlDeviceInfoFile.P3001.Command.Parameter("value",0, false,
-                            1, m.Groups[1].Value));
+                            XmlDeviceInfoFile.NO_REPEAT, m.Groups[1].Value));
                 }
                 else if (commandName=="OK")
                 {

@@ -221,7 +221,7 @@ namespace SydaLia.XmlDevice
                     [XmlAttribute("Optional")]
                     public bool Optional = false;
                     [XmlAttribute("RepeatCounter")]
-                    public int RepeatCounter  = 1; // NO_REPEAT
+                    public int RepeatCounter  = NO_REPEAT;
                     public _Format Format = new _Format();
                     [XmlIgnore]
                     public string Content = null;
