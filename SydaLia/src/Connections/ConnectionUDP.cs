@@ -510,9 +510,9 @@ namespace SydaLia.Connections
                                  int currentPacket = packetCounter % pow16;
                                  if (ackPacketId.HasValue && ackPacketId.Value != currentPacket)
                                  {
-                                        if ((int)(ackPacketId.Value) < currentPacket)
+                                        if (ackPacketId.Value < currentPacket)
                                         {
-                                            packetCounter = (packetCounter / pow16) * pow16 + (int)ackPacketId.Value;
+                                            packetCounter = (packetCounter / pow16) * pow16 + ackPacketId.Value;
                                         }
                                         else
                                         {
