@@ -116,9 +116,7 @@ namespace SydaLia.Connections
         private bool isParametersValid(ConnectionParamSerial serialParams)
         {
 
-            bool ret = true;
-
-            return ret;
+            return true;
         }
 
         public ConnectionParamSerial serialParams;
@@ -1115,8 +1113,7 @@ namespace SydaLia.Connections
         /// <returns>An array of ports names</returns>
         public static string[] getPorts() 
         {
-            string[] ports = SerialPort.GetPortNames();
-            return ports; 
+            return SerialPort.GetPortNames();
         }
 
         /// <summary>

@@ -111,9 +111,7 @@ namespace SydaLia.Connections
 
         private bool isParametersValid(ConnectionParamsUDP udpParams)
         {
-            bool isOK = true;
-
-            return isOK;
+            return true;
         }
 
         public override void Connect()
@@ -724,8 +722,7 @@ namespace SydaLia.Connections
             Console.WriteLine("Send " + data.ToString());
             try
             {
-                Byte[] senddata = data;
-                udpSock.Send(senddata, senddata.Length, iep);
+                udpSock.Send(data, data.Length, iep);
             }
             catch
             {

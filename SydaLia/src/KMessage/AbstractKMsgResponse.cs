@@ -33,8 +33,7 @@ namespace SydaLia.KMessage
                 return null;
 
             string tstcom = data.Substring(indFirst + 1);
-            string[] sArr = tstcom.Split(new char[] { ' ' }, 2);
-            return sArr;
+            return tstcom.Split(new char[] { ' ' }, 2);
         }
 
 

@@ -23,14 +23,12 @@ namespace SydaLia.Protocols
 	
 	    public override string GetCommand(string commandName, bool isGet, bool isRequest)
 	    {
-	        string cmd = "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
-	        return cmd;
+	        return "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
 	    }
 	
 	    public override string GetSetCommand(string commandName, string newvalue)
 	    {
-	        string cmd = "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
-	        return cmd;
+	        return "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
 	    }
 	
 	    public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest)

@@ -30,8 +30,7 @@ namespace SydaLia.Protocols
         {
             if (isRequest)
             {
-                string cmd = "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
-                return cmd;
+                return "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
             }
             else
             {
@@ -81,8 +80,7 @@ namespace SydaLia.Protocols
 
         public override string GetSetCommand(string commandName, string newvalue)
         {
-            string cmd = "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
-            return cmd;
+            return "#" + xmlParser.GetCommand(commandName, false, true) + " " + newvalue + "\r";
         }
 
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest)
@@ -130,8 +128,7 @@ namespace SydaLia.Protocols
         {
             if (isGet)
             {
-                string response = xmlParser.GetCommand(commandName, isGet, false);
-                return response;
+                return xmlParser.GetCommand(commandName, isGet, false);
             }
             else
             {

@@ -46,8 +46,7 @@ namespace SydaLia.Protocols
         {
             if (isRequest)
             {
-                string cmd = "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
-                return cmd;
+                return "#" + xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
             }
             else
             {
@@ -72,10 +71,8 @@ namespace SydaLia.Protocols
 
         public override string GetSetCommand(string commandName, string newvalue)
         {
-            string command = "#" + xmlParser.GetCommand(commandName, false, true)
+            return "#" + xmlParser.GetCommand(commandName, false, true)
                 + " " + newvalue + "\r";
-
-            return command;
         }
 
         public override string GetChainCommand(string[] commandName, string[][] parameterList, bool isGet)
@@ -158,8 +155,7 @@ namespace SydaLia.Protocols
             // RETURN COMMAN4D
             if (isGet)
             {
-                string ret = xmlParser.GetCommand(commandName, isGet, false);
-                return ret;
+                return xmlParser.GetCommand(commandName, isGet, false);
             }
             else
             {
