@@ -108,10 +108,10 @@ namespace SydaLia.Protocols
         /// <returns></returns>
         public override string GetCommand(string commandName, string[] parameterList, bool isGet,bool isRequest)
         {
-            string og = xmlParser.GetCommand(commandName, isGet, isRequest);
+            string cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
 
             if (parameterList == null || parameterList.Length == 0)
-                return "#" + og + "\r";
+                return "#" + cmd + "\r";
 
             else
             {
@@ -123,15 +123,15 @@ namespace SydaLia.Protocols
                 }
                 parameters = parameters.Substring(0, parameters.Length - 1);
 
-                return "#" + og + parameters + "\r";
+                return "#" + cmd + parameters + "\r";
             }
         }
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest, int kid)
         {
-            string og = xmlParser.GetCommand(commandName, isGet, isRequest);
+            string cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
 
             if (parameterList == null || parameterList.Length == 0)
-                return "#" + kid + "@" + og + "\r";
+                return "#" + kid + "@" + cmd + "\r";
 
             else
             {
@@ -143,7 +143,7 @@ namespace SydaLia.Protocols
                 }
                 parameters = parameters.Substring(0, parameters.Length - 1);
 
-                return "#" + kid + "@" + og + parameters + "\r";
+                return "#" + kid + "@" + cmd + parameters + "\r";
             }
         }
         public override string GetCommandResponse(string commandName, bool isGet)
