@@ -99,31 +99,31 @@ namespace SydaLia
         {
             string buf = "";
 
-            int a = -1;
-            int b = 0;
+            int firstGedid = -1;
+            int lastGedid = 0;
 
             for (int i = index - 1; i > index - bufferLen && i >= 0; i--)
             {
 
-                if (b == 0)
+                if (lastGedid == 0)
                 {
-                    if (data[i].Contains("@GEDID")) b = i;
+                    if (data[i].Contains("@GEDID")) lastGedid = i;
                 }
                 else
                 {
 
                     if (data[i].Contains("@GEDID"))
                     {
-                        a = i;
+                        firstGedid = i;
                         break;
                     }
                 }
             }
 
-            if (b == 0 || a < 0) return "";
+            if (lastGedid == 0 || firstGedid < 0) return "";
 
 
-            for (int i = a + 1; i < b; i++)
+            for (int i = firstGedid + 1; i < lastGedid; i++)
             {
                 buf += data[i];
             }
