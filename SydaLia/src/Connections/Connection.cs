@@ -265,8 +265,8 @@ namespace SydaLia.Connections
                 }
                 else
                 {
-                    ConnectionParamsUDP x = (ConnectionParamsUDP)getConnectionParams();
-                    s += x.ipAddress.ToString() + ":" + x.port.ToString();
+                    ConnectionParamsUDP udpParams = (ConnectionParamsUDP)getConnectionParams();
+                    s += udpParams.ipAddress.ToString() + ":" + udpParams.port.ToString();
                 }
             }
             else if (getConnectionParams().connection_type == CONNECTION_TYPE.TCP)
@@ -277,14 +277,14 @@ namespace SydaLia.Connections
                 }
                 else
                 {
-                    ConnectionParamsTCP x = (ConnectionParamsTCP)getConnectionParams();
-                    s += x.ipAddress.ToString() + ":" + x.port.ToString();
+                    ConnectionParamsTCP tcpParams = (ConnectionParamsTCP)getConnectionParams();
+                    s += tcpParams.ipAddress.ToString() + ":" + tcpParams.port.ToString();
                 }
             }
             else//serial connection
             {
-                ConnectionParamSerial x = (ConnectionParamSerial)getConnectionParams();
-                s += x.Port.ToString();
+                ConnectionParamSerial serialParams = (ConnectionParamSerial)getConnectionParams();
+                s += serialParams.Port.ToString();
             }
             return s;
         }
