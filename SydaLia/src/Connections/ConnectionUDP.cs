@@ -132,14 +132,14 @@ namespace SydaLia.Connections
                 if (allowReuseAddress)
                     udpSock.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 
-                IPEndPoint temp = new IPEndPoint(localIPAddress, localPort);
+                IPEndPoint localEndPoint = new IPEndPoint(localIPAddress, localPort);
 
                 if (IsForceLocalPort)
                 {
-                    temp.Port = ForcedLocalPortValue > 0 ? ForcedLocalPortValue : 0;
+                    localEndPoint.Port = ForcedLocalPortValue > 0 ? ForcedLocalPortValue : 0;
                 }
 
-                udpSock.Client.Bind(temp);
+                udpSock.Client.Bind(localEndPoint);
                 udpSock.BeginReceive(new AsyncCallback(UDP_OnReceive), udpSock);
                 
 
@@ -691,8 +691,8 @@ namespace SydaLia.Connections
                 {
                     if (_answer.Length != 0)
                     {
-                        string temp = Encoding.ASCII.GetString(_answer);
-                        if (temp.Contains(responseString) || temp.Contains("READY") || temp.Contains("ERR") || temp.Contains("OK\r"))
+                        string response = Encoding.ASCII.GetString(_answer);
+                        if (response.Contains(responseString) || response.Contains("READY") || response.Contains("ERR") || response.Contains("OK\r"))
                             break;
                     }
                 }
