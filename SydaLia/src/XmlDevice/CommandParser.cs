@@ -55,11 +55,11 @@ namespace SydaLia.XmlDevice
                 for (int i = 0; i < dataparamsarray.Length; i++) dataparamsarray[i] = dataparamsarray[i].Trim();
                 try
                 {
-                    string teste = dataparamsarray[dataparamsarray.Length - 1];
-                    string[] PARAMStemp = teste.Split(' ');
-                    if (PARAMStemp[PARAMStemp.Length - 1] == "OK\r\n" || PARAMStemp[PARAMStemp.Length - 1] == "OK\r" || PARAMStemp[PARAMStemp.Length - 1] == "OK")
+                    string lastWord = dataparamsarray[dataparamsarray.Length - 1];
+                    string[] wordList = lastWord.Split(' ');
+                    if (wordList[wordList.Length - 1] == "OK\r\n" || wordList[wordList.Length - 1] == "OK\r" || wordList[wordList.Length - 1] == "OK")
                     {
-                        dataparamsarray[dataparamsarray.Length - 1] = PARAMStemp[PARAMStemp.Length - 2];
+                        dataparamsarray[dataparamsarray.Length - 1] = wordList[wordList.Length - 2];
                     }
                 }
                 catch { }
