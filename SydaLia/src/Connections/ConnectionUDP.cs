@@ -111,9 +111,7 @@ namespace SydaLia.Connections
 
         private bool isParametersValid(ConnectionParamsUDP udpParams)
         {
-            bool isOK = true;
-
-            return isOK;
+            return true;
         }
 
         public override void Connect()
@@ -134,14 +132,14 @@ namespace SydaLia.Connections
                 if (allowReuseAddress)
                     udpSock.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 
-                IPEndPoint temp = new IPEndPoint(localIPAddress, localPort);
+                IPEndPoint localEndPoint = new IPEndPoint(localIPAddress, localPort);
 
                 if (IsForceLocalPort)
                 {
-                    temp.Port = ForcedLocalPortValue > 0 ? ForcedLocalPortValue : 0;
+                    localEndPoint.Port = ForcedLocalPortValue > 0 ? ForcedLocalPortValue : 0;
                 }
 
-                udpSock.Client.Bind(temp);
+                udpSock.Client.Bind(localEndPoint);
                 udpSock.BeginReceive(new AsyncCallback(UDP_OnReceive), udpSock);
                 
 
@@ -510,9 +508,9 @@ namespace SydaLia.Connections
                                  int currentPacket = packetCounter % pow16;
                                  if (ackPacketId.HasValue && ackPacketId.Value != currentPacket)
                                  {
-                                        if ((int)(ackPacketId.Value) < currentPacket)
+                                        if (ackPacketId.Value < currentPacket)
                                         {
-                                            packetCounter = (packetCounter / pow16) * pow16 + (int)ackPacketId.Value;
+                                            packetCounter = (packetCounter / pow16) * pow16 + ackPacketId.Value;
                                         }
                                         else
                                         {
@@ -693,8 +691,8 @@ namespace SydaLia.Connections
                 {
                     if (_answer.Length != 0)
                     {
-                        string temp = Encoding.ASCII.GetString(_answer);
-                        if (temp.Contains(responseString) || temp.Contains("READY") || temp.Contains("ERR") || temp.Contains("OK\r"))
+                        string response = Encoding.ASCII.GetString(_answer);
+                        if (response.Contains(responseString) || response.Contains("READY") || response.Contains("ERR") || response.Contains("OK\r"))
                             break;
                     }
                 }
@@ -724,8 +722,7 @@ namespace SydaLia.Connections
             Console.WriteLine("Send " + data.ToString());
             try
             {
-                Byte[] senddata = data;
-                udpSock.Send(senddata, senddata.Length, iep);
+                udpSock.Send(data, data.Length, iep);
             }
             catch
             {

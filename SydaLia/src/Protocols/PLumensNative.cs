@@ -42,8 +42,7 @@ namespace SydaLia.Protocols
         {
             if (isRequest)
             {
-                string cmd = xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
-                return cmd;
+                return xmlParser.GetCommand(commandName, isGet, isRequest) + "\r";
             }
             else
             {
@@ -53,10 +52,8 @@ namespace SydaLia.Protocols
 
         public override string GetSetCommand(string commandName, string newvalue)
         {
-            string command = xmlParser.GetCommand(commandName, false, true)
+            return xmlParser.GetCommand(commandName, false, true)
                 + " " + newvalue + "\r";
-
-            return command;
         }
 
         /// <summary>
@@ -68,10 +65,10 @@ namespace SydaLia.Protocols
         /// <returns></returns>
         public override string GetCommand(string commandName, string[] parameterList, bool isGet,bool isRequest)
         {
-            string og = xmlParser.GetCommand(commandName, isGet, isRequest);
+            string cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
 
             if (parameterList == null || parameterList.Length == 0)
-                return og + "\r";
+                return cmd + "\r";
 
             else
             {
@@ -83,15 +80,15 @@ namespace SydaLia.Protocols
                 }
                 parameters = parameters.Substring(0, parameters.Length - 1);
 
-                return og + parameters + "\r";
+                return cmd + parameters + "\r";
             }
         }
         public override string GetCommand(string commandName, string[] parameterList, bool isGet, bool isRequest, int kid)
         {
-            string og = xmlParser.GetCommand(commandName, isGet, isRequest);
+            string cmd = xmlParser.GetCommand(commandName, isGet, isRequest);
 
             if (parameterList == null || parameterList.Length == 0)
-                return og + "\r";
+                return cmd + "\r";
 
             else
             {
@@ -103,7 +100,7 @@ namespace SydaLia.Protocols
                 }
                 parameters = parameters.Substring(0, parameters.Length - 1);
 
-                return og + " " + parameters + "\r";
+                return cmd + " " + parameters + "\r";
             }
         }
         public override string GetCommandResponse(string commandName, bool isGet)
@@ -111,8 +108,7 @@ namespace SydaLia.Protocols
             // RETURN COMMAN4D
             if (isGet)
             {
-                string ret = xmlParser.GetCommand(commandName, isGet, false);
-                return ret;
+                return xmlParser.GetCommand(commandName, isGet, false);
             }
             else
             {
