@@ -50,11 +50,11 @@ namespace KScheduledTasksLib.Tasks
         /// <returns>returns true if succeeds, false otherwise</returns>
         public static bool LoadConfigFile<T>(string taskID, ref T configFile)
         {
-            string s1 = Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), @"Telvilor Electronics\TaskExecuter\Tasks\task_" + taskID + ".cfg");
+            string fileName = Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), @"Telvilor Electronics\TaskExecuter\Tasks\task_" + taskID + ".cfg");
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(T));
-                FileStream stream = new FileStream(s1, FileMode.Open);
+                FileStream stream = new FileStream(fileName, FileMode.Open);
                 configFile = (T)serializer.Deserialize(stream);
                 stream.Close();
             }
