@@ -110,7 +110,7 @@ namespace KScheduledTasksLib.Tasks
             try
             {
                 string dir = Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), @"Telvilor Electronics\TaskExecuter\Tasks\");
-                string[] files = Directory.GetFiles(dir, "*.cfg").ToArray();
+                string[] files = Directory.GetFiles(dir, "*.cfg");
                 string[] filesToDelete = files.Where(p => !activeTasksNames.Any(p2 => p2 == p)).ToArray();
                 foreach (var fileName in filesToDelete)
                 {
