@@ -155,8 +155,8 @@ namespace KScheduledTasksLib.Tasks
                                                 if (!succesList[currentIP][currentKnetid])
                                                 {
                                                     Task.TryAppendToOutputlogFile("Current IP: " + configFile.IPList[currentIP].ToString() + " KnetID: " + (currentKnetid + 1).ToString() + "\r\n");
-                                                    string Boarduuttype = string.Empty;
-                                                    if (conn.compareModel(comparetoName, ref Boarduuttype, currentKnetid + 1))
+                                                    string currentModel = string.Empty;
+                                                    if (conn.compareModel(comparetoName, ref currentModel, currentKnetid + 1))
                                                     {
                                                         Task.TryAppendToOutputlogFile("correct model, starting upload " + comparetoName + "\r\n");
 
@@ -202,13 +202,13 @@ namespace KScheduledTasksLib.Tasks
                                                     }
                                                     else
                                                     {
-                                                        if (string.IsNullOrEmpty(Boarduuttype))
+                                                        if (string.IsNullOrEmpty(currentModel))
                                                         {
                                                             Task.TryAppendToOutputlogFile("no response \r\n");
                                                         }
                                                         else
                                                         {
-                                                            Task.TryAppendToOutputlogFile("different model  " + Boarduuttype + "\r\n");
+                                                            Task.TryAppendToOutputlogFile("different model  " + currentModel + "\r\n");
                                                         }
                                                     }
 
