@@ -174,12 +174,12 @@ namespace KScheduledTasksLib.Tasks
                                                         kUploadBase.FileName = configFile.FileList[j];
                                                         kUploadBase.knetDependent = true;
                                                         kUploadBase.knetId = (currentKnetid + 1);
-                                                        System.ComponentModel.BackgroundWorker b = new System.ComponentModel.BackgroundWorker();
+                                                        System.ComponentModel.BackgroundWorker uploadWorker = new System.ComponentModel.BackgroundWorker();
 
-                                                        b.DoWork += new System.ComponentModel.DoWorkEventHandler((object obj, System.ComponentModel.DoWorkEventArgs arg) => kUploadBase.Upload());  // long running task here
+                                                        uploadWorker.DoWork += new System.ComponentModel.DoWorkEventHandler((object obj, System.ComponentModel.DoWorkEventArgs arg) => kUploadBase.Upload());  // long running task here
 
 
-                                                        b.RunWorkerAsync();
+                                                        uploadWorker.RunWorkerAsync();
 
                                                         DateTime endtime = DateTime.Now.AddMinutes(15);
                                                         while (!moveToNext && endtime > DateTime.Now)
