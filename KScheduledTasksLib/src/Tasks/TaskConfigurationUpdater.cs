@@ -104,16 +104,16 @@ namespace KScheduledTasksLib.Tasks
                         StreamReader reader = new StreamReader(mem);
                         string str = reader.ReadToEnd();
 
-                        string instr = str.Substring(str.IndexOf("ip"));
-                        instr = instr.Substring(instr.IndexOf('"') + 1);
-                        instr = instr.Substring(0, instr.IndexOf('"'));
+                        string ipstr = str.Substring(str.IndexOf("ip"));
+                        ipstr = ipstr.Substring(ipstr.IndexOf('"') + 1);
+                        ipstr = ipstr.Substring(0, ipstr.IndexOf('"'));
 
                         string roomstr = str.Substring(str.IndexOf("roomName"));
                         roomstr = roomstr.Substring(roomstr.IndexOf('"') + 1);
                         roomstr = roomstr.Substring(0, roomstr.IndexOf('"'));
 
                         int ipStart = str.IndexOf('"', str.IndexOf("ip")) + 1;
-                        str = str.Remove(ipStart, instr.Length).Insert(ipStart, ip);
+                        str = str.Remove(ipStart, ipstr.Length).Insert(ipStart, ip);
                         int roomStart = str.IndexOf('"', str.IndexOf("roomName")) + 1;
                         str = str.Remove(roomStart, roomstr.Length).Insert(roomStart, roomname);
 
