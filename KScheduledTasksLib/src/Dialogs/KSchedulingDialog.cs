@@ -324,20 +324,20 @@ namespace KScheduledTasksLib.Dialogs
                 if (rdbMonthlyDays.Checked)
                 {
                     updateTriggerType(TaskTriggerType.Monthly);
-                    ((MonthlyTrigger)currentTrigger).MonthsOfYear = (MonthsOfTheYear)(short)dropDownCheckListDaysMonths.CheckedFlagValue;
+                    ((MonthlyTrigger)currentTrigger).MonthsOfYear = (MonthsOfTheYear)dropDownCheckListDaysMonths.CheckedFlagValue;
                     int[] days = new int[dropDownCheckListDays.SelectedItems.Length];
                     for (int i = 0; i < days.Length; i++)
                     {
-                        days[i] = (int)dropDownCheckListDays.SelectedItems[i].Value;
+                        days[i] = dropDownCheckListDays.SelectedItems[i].Value;
                     }
                     ((MonthlyTrigger)currentTrigger).DaysOfMonth = days;
                 }
                 else if (rdbMonthlyOn.Checked)
                 {
                     updateTriggerType(TaskTriggerType.MonthlyDOW);
-                    ((MonthlyDOWTrigger)currentTrigger).MonthsOfYear = (MonthsOfTheYear)(short)dropDownCheckListDaysMonths.CheckedFlagValue;
-                    ((MonthlyDOWTrigger)currentTrigger).WeeksOfMonth = (WhichWeek)(short)dropDownCheckListOnWeek.CheckedFlagValue;
-                    ((MonthlyDOWTrigger)currentTrigger).DaysOfWeek = (DaysOfTheWeek)(short)dropDownCheckListOnDOW.CheckedFlagValue;
+                    ((MonthlyDOWTrigger)currentTrigger).MonthsOfYear = (MonthsOfTheYear)dropDownCheckListDaysMonths.CheckedFlagValue;
+                    ((MonthlyDOWTrigger)currentTrigger).WeeksOfMonth = (WhichWeek)dropDownCheckListOnWeek.CheckedFlagValue;
+                    ((MonthlyDOWTrigger)currentTrigger).DaysOfWeek = (DaysOfTheWeek)dropDownCheckListOnDOW.CheckedFlagValue;
                 }
                 if (combDtTmEndsMonthly.IsEndsChecked)
                     currentTrigger.EndBoundary = combDtTmEndsMonthly.SelectedDateTime;
