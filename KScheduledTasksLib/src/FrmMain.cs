@@ -63,9 +63,9 @@ namespace KScheduledTasksLib
         {
             string[] args = Environment.GetCommandLineArgs();
             //<<<Firmware Update Example>>>
-            List<string> list = new List<string>(Properties.Settings.Default.firmwareDemoIPs.Split(','));
+            List<string> ipList = new List<string>(Properties.Settings.Default.firmwareDemoIPs.Split(','));
             TaskFirmwareUpdater.ConfigFile cf = new TaskFirmwareUpdater.ConfigFile("Site Control", Tasks.TasksTypes.TASK_TYPE.FirmwareUpdater, "37d9996fae54489294c86d943af74128");
-            cf.IPList = list;
+            cf.IPList = ipList;
             cf.FileList.Add(Properties.Settings.Default.firmwareDemoFile);
             Tasks.Task.SaveConfigFile("37d9996fae54489294c86d943af74128", cf);
 
@@ -84,11 +84,11 @@ namespace KScheduledTasksLib
             
             string[] args = Environment.GetCommandLineArgs();
             //<<<Configuration Update Example>>>
-            List<string> list = new List<string>(Properties.Settings.Default.configurationDemoIPs.Split(','));
-            List<string> list2 = new List<string>(new string[] { "room1", "room2", "room3", "room4","room5" });
+            List<string> ipList = new List<string>(Properties.Settings.Default.configurationDemoIPs.Split(','));
+            List<string> roomList = new List<string>(new string[] { "room1", "room2", "room3", "room4","room5" });
             TaskConfigurationUpdater.ConfigFile cf = new TaskConfigurationUpdater.ConfigFile("Site Control", Tasks.TasksTypes.TASK_TYPE.ConfigurationUpdater, "37d9996fae54489294c86d943af74128");
-            cf.IPList = list;
-            cf.RoomList= list2;
+            cf.IPList = ipList;
+            cf.RoomList= roomList;
             cf.FileList.Add(Properties.Settings.Default.configurationDemoFile);
             Tasks.Task.SaveConfigFile("37d9996fae54489294c86d943af74128", cf);
 
