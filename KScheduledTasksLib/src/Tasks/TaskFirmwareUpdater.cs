@@ -155,8 +155,8 @@ namespace KScheduledTasksLib.Tasks
                                                 if (!succesList[currentIP][currentKnetid])
                                                 {
                                                     Task.TryAppendToOutputlogFile("Current IP: " + configFile.IPList[currentIP].ToString() + " KnetID: " + (currentKnetid + 1).ToString() + "\r\n");
-                                                    string Boarduuttype = string.Empty;
-                                                    if (conn.compareModel(comparetoName, ref Boarduuttype, currentKnetid + 1))
+                                                    string currentModel = string.Empty;
+                                                    if (conn.compareModel(comparetoName, ref currentModel, currentKnetid + 1))
                                                     {
                                                         Task.TryAppendToOutputlogFile("correct model, starting upload " + comparetoName + "\r\n");
 
@@ -174,12 +174,12 @@ namespace KScheduledTasksLib.Tasks
                                                         kUploadBase.FileName = configFile.FileList[j];
                                                         kUploadBase.knetDependent = true;
                                                         kUploadBase.knetId = (currentKnetid + 1);
-                                                        System.ComponentModel.BackgroundWorker b = new System.ComponentModel.BackgroundWorker();
+                                                        System.ComponentModel.BackgroundWorker uploadWorker = new System.ComponentModel.BackgroundWorker();
 
-                                                        b.DoWork += new System.ComponentModel.DoWorkEventHandler((object obj, System.ComponentModel.DoWorkEventArgs arg) => kUploadBase.Upload());  // long running task here
+                                                        uploadWorker.DoWork += new System.ComponentModel.DoWorkEventHandler((object obj, System.ComponentModel.DoWorkEventArgs arg) => kUploadBase.Upload());  // long running task here
 
 
-                                                        b.RunWorkerAsync();
+                                                        uploadWorker.RunWorkerAsync();
 
                                                         DateTime endtime = DateTime.Now.AddMinutes(15);
                                                         while (!moveToNext && endtime > DateTime.Now)
@@ -202,13 +202,13 @@ namespace KScheduledTasksLib.Tasks
                                                     }
                                                     else
                                                     {
-                                                        if (string.IsNullOrEmpty(Boarduuttype))
+                                                        if (string.IsNullOrEmpty(currentModel))
                                                         {
                                                             Task.TryAppendToOutputlogFile("no response \r\n");
                                                         }
                                                         else
                                                         {
-                                                            Task.TryAppendToOutputlogFile("different model  " + Boarduuttype + "\r\n");
+                                                            Task.TryAppendToOutputlogFile("different model  " + currentModel + "\r\n");
                                                         }
                                                     }
 
