@@ -258,9 +258,9 @@ namespace Telvilor.SiteKeeper.Controls
             {
                 int count = tvSiteTree.Nodes.Cast<TreeNode>().SelectMany(x => x.Nodes.Cast<TreeNode>()).Sum(x => x.Nodes.Count);
 
-                if (count + newRoomCount > 100)
+                if (count + newRoomCount > Constants.MAX_ROOM_COUNT)
                 {
-                    KMain.ErrorDialog.ShowDialog("Maximum number of rooms is " + 100.ToString(), true);
+                    KMain.ErrorDialog.ShowDialog("Maximum number of rooms is " + Constants.MAX_ROOM_COUNT.ToString(), true);
                     return false;
                 }
             }
