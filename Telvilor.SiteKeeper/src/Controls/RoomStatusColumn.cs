@@ -24,8 +24,7 @@ namespace Telvilor.SiteKeeper.Controls
 
         public override object Clone()
         {
-            RoomStatusColumn c = base.Clone() as RoomStatusColumn;
-            return c;
+            return base.Clone() as RoomStatusColumn;
         }
     }
 
@@ -33,8 +32,7 @@ namespace Telvilor.SiteKeeper.Controls
     {
         public override object Clone()
         {
-            RoomStatusCell c = base.Clone() as RoomStatusCell;
-            return c;
+            return base.Clone() as RoomStatusCell;
         }
 
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
