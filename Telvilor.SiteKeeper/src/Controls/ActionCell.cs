@@ -99,7 +99,7 @@ namespace Telvilor.SiteKeeper.Controls
         }
         public event ActionClickDelegate _MessageClick;
 
-        private ActionColumn OwningTextAndImageColumn
+        private ActionColumn OwningActionColumn
         {
             get
             {

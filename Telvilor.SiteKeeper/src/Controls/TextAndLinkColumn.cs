@@ -10,7 +10,7 @@ namespace Telvilor.SiteKeeper.Controls
     {
        
         public event TextAndLinkCell.LinkClickDelegate LinkClickEvent;
-        private TextAndLinkCell TextAndImageCellTemplate
+        private TextAndLinkCell TextAndLinkCellTemplate
         {
             get
             {
