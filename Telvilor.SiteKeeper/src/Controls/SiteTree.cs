@@ -77,8 +77,8 @@ namespace Telvilor.SiteKeeper.Controls
         /// Load the tree from the configuration
         /// </summary>
         /// <param name="root"></param>
-        /// <param name="nodes"></param>
-        public void LoadTree(string root, List<Site> nodes)
+        /// <param name="sites"></param>
+        public void LoadTree(string root, List<Site> sites)
         {
             tvSiteTree.Nodes.Clear();
             TreeNode rootNode = new TreeNode();
@@ -88,23 +88,23 @@ namespace Telvilor.SiteKeeper.Controls
             rootNode.SelectedImageIndex = 0;
             rootNode.Checked = true;
             tvSiteTree.Nodes.Add(rootNode);
-            foreach (Site node in nodes)
+            foreach (Site site in sites)
             {
                 TreeNode siteNode = new TreeNode();
                 siteNode.Name = "Site";
-                siteNode.Text = node.SiteName;
+                siteNode.Text = site.SiteName;
                 siteNode.ImageIndex = 0;
                 siteNode.SelectedImageIndex = 0;
                 siteNode.Checked = true;
-                foreach (Room room in node.Rooms)
+                foreach (Room room in site.Rooms)
                 {
-                    TreeNode n = new TreeNode();
-                    n.Name = room.IP;
-                    n.Text = room.Name;
-                    n.Checked = !room.isHidden;
-                    n.ImageIndex = 1;
-                    n.SelectedImageIndex = 1;
-                    siteNode.Nodes.Add(n);
+                    TreeNode roomNode = new TreeNode();
+                    roomNode.Name = room.IP;
+                    roomNode.Text = room.Name;
+                    roomNode.Checked = !room.isHidden;
+                    roomNode.ImageIndex = 1;
+                    roomNode.SelectedImageIndex = 1;
+                    siteNode.Nodes.Add(roomNode);
                 }
                 rootNode.Nodes.Add(siteNode);
             }
@@ -138,15 +138,15 @@ namespace Telvilor.SiteKeeper.Controls
         {
             while (node.Nodes.Count > 0)
             {
-                TreeNode n = node.Nodes[node.Nodes.Count - 1];
-                if (n.Name != "Site")
+                TreeNode child = node.Nodes[node.Nodes.Count - 1];
+                if (child.Name != "Site")
                 {
-                    Manager.Instance.RemoveRoom(n.Name);
-                    n.Remove();
+                    Manager.Instance.RemoveRoom(child.Name);
+                    child.Remove();
                 }
                 else
                 {
-                    if (DeleteChildrenNodes(n))
+                    if (DeleteChildrenNodes(child))
                         return true;
                 }
             }
