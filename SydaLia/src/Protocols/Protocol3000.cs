@@ -401,8 +401,8 @@ namespace SydaLia.Protocols
                 {
                    
                 
-                var splitedByWhitespace = from str in converted.Trim().Split(new char[]{'~'}) select str;
-                string ackString = splitedByWhitespace.LastOrDefault<string>();
+                var splitByTilde = from str in converted.Trim().Split(new char[]{'~'}) select str;
+                string ackString = splitByTilde.LastOrDefault<string>();
             
 
                     if (ackString.Contains("@"))
